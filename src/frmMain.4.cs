@@ -8,18 +8,12 @@ namespace ValneVik
     public partial class frmMain : Form
         {
         #region Definations
-        public static TextBox txtBarcode = new TextBox();
 
         #region CELL_COLOR
 
-        public static bool MarkerIsBusy = false;
-        public static MarkInfo CurrentMarkQueue;
 
-        public static LeakNozzel[] Nozzels = new LeakNozzel[2] { new LeakNozzel(), new LeakNozzel() };
 
-        public static int Relays = 0;
 
-        public static SoundPlayer sndPlayer;
         #endregion
 
 

@@ -6,7 +6,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using ValneVik.Forms;
-using ValneVik.Module;
 using System.IO.Ports;
 using System.Collections;
 using System.Timers;
@@ -651,12 +650,12 @@ namespace ValneVik
                         tmpReport = tmpReport.Remove(0, tmpReport.IndexOf("\t") + 1);
                         tmpReport = tmpReport.Insert(tmpReport.IndexOf("\t"), will.Substring(0, 10 - tmpReport.IndexOf("\t")) + "\t");
                         tmpReport = tmpReport.Replace("\t\t", "");
-                        File.AppendAllText(Application.StartupPath + "\\tempreport.txt", dferd, Encoding.Default);
+                        File.AppendAllText(Application.StartupPath + "\\tempReport.txt", dferd, Encoding.Default);
 
                         // The status text keeps its part from "--" onward and is prefixed with the
                         // report file length. Without "--", IndexOf returns -1 and Remove throws.
                         sbReportSize.Text = sbReportSize.Text.Remove(0, sbReportSize.Text.IndexOf("--"));
-                        will = File.ReadAllText(Application.StartupPath + "\\tempreport.txt");
+                        will = File.ReadAllText(Application.StartupPath + "\\tempReport.txt");
                             sbReportSize.Text = will.Length.ToString() + " " + sbReportSize.Text;
                     }
                     catch (Exception ex22)

@@ -26,86 +26,86 @@ namespace ValneVik
         private System.ComponentModel.IContainer components = null;
         public static string Versiontxt;
         public static string logFilename;
-        public static ComboBox cmbPressureUnit;
-        public static GroupBox groupBox9;
-        public static Button BtnKEY2;
-        public static Button BtnKEY1;
-        public static Button BtnKEY4;
-        public static Button BtnKEY3;
+        public ComboBox cmbPressureUnit;
+        public GroupBox groupBox9;
+        public Button BtnKEY2;
+        public Button BtnKEY1;
+        public Button BtnKEY4;
+        public Button BtnKEY3;
         public static Panel MarkerPanel;
-        public static Button BtnTodayReport;
+        public Button BtnTodayReport;
         public static PictureBox pictureBox1;
-        public static Timer RS485Timer;
+        public Timer RS485Timer;
         public static CheckBox CB1;
-        public static Button BtnShutdown;
-        public static Label label6;
-        public static Button BtnReportFolder;
+        public Button BtnShutdown;
+        public Label label6;
+        public Button BtnReportFolder;
         public static CheckBox CBAutoStart;
         public static RichTextBox RTBMarkerQueue;
         public static NumericUpDown numericUpDown1;
-        public static Panel panel2;
-        public static NumericUpDown NUDLeakShowGain;
+        public Panel panel2;
+        public NumericUpDown NUDLeakShowGain;
         public static CheckBox CBAutoRepeat;
-        public static NumericUpDown NUDacGain;
-        public static CheckBox CBACshow;
+        public NumericUpDown NUDacGain;
+        public CheckBox CBACshow;
         public static ToolTip toolTip1;
-        public static Button BtnOSK;
-        public static Label labelH;
+        public Button BtnOSK;
+        public Label labelH;
         public static Button BtnRalriTor;
-        public static StatusBarPanel sbFails;
+        public StatusBarPanel sbFails;
         public static StatusBarPanel sbPortstatus;
-        public static Label label8;
-        public static Label label9;
-        public static Label label14;
+        public Label label8;
+        public Label label9;
+        public Label label14;
         public static Button BtnHigh;
         public static Button BtnVac;
         public static PictureBox PBCurve;
-        public static Label LblHeader;
-        public static PictureBox PBHeader;
-        public static StatusBarPanel sbLMercuryStatus;
-        public static StatusBarPanel sbRMercuryStatus;
+        public Label LblHeader;
+        public PictureBox PBHeader;
+        public StatusBarPanel sbLMercuryStatus;
+        public StatusBarPanel sbRMercuryStatus;
         public static StatusBarPanel sbMarkerQueueCount;
         public static StatusBarPanel sbQueue;
         public static StatusBarPanel sbReportSize;
-        public static Label label13;
-        public static Label label5;
-        public static Label label4;
-        public static PictureBox Offline;
-        public static PictureBox Online;
-        public static BackgroundWorker BwProcessDataPacket;
+        public Label label13;
+        public Label label5;
+        public Label label4;
+        public PictureBox Offline;
+        public PictureBox Online;
+        public BackgroundWorker BwProcessDataPacket;
         public static SerialPort RS232;
-        public static Label LblTime;
-        public static Label LblDate;
+        public Label LblTime;
+        public Label LblDate;
         public static PictureBox unlinkPic;
         public static PictureBox linkPic;
-        public static Panel panel1;
-        public static GroupBox groupBox1;
+        public Panel panel1;
+        public GroupBox groupBox1;
         public static Button btnSupervisor;
-        public static Button BtnMark;
-        public static Button BtnStopMarker;
+        public Button BtnMark;
+        public Button BtnStopMarker;
         public static TextBox txtFail;
-        public static Label label3;
+        public Label label3;
         public static TextBox txtSuccess;
-        public static Label label2;
-        public static StatusBar Sbar;
+        public Label label2;
+        public StatusBar Sbar;
         public static Timer MainTimer;
         public static StatusBarPanel VacuumStatusPanel;
         public static StatusBarPanel sbLLow;
         public static StatusBarPanel sbLHigh;
         public static StatusBarPanel sbMessages;
-        public static StatusBarPanel sbPackCount;
+        public StatusBarPanel sbPackCount;
         public static TextBox txtBarcode;
-        public static Label label10;
+        public Label label10;
         public static TextBox txtPartNo;
-        public static Label label1;
-        public static Label label12;
-        public static Label LblMouse;
+        public Label label1;
+        public Label label12;
+        public Label LblMouse;
         public static Button BtnLow;
-        public static Label LblPubMsg;
+        public Label LblPubMsg;
         public static SerialPort RS232Marker;
         public static StatusBarPanel sbPortstatusMarker;
         public static RichTextBox RTBMarkerIncom;
-        public static CheckBox CBMarkOnly;
+        public CheckBox CBMarkOnly;
 
         public frmMain()
         {
@@ -152,8 +152,7 @@ namespace ValneVik
                     if (File.Exists(@"b:\SerialDatas.txt"))
                     { File.Delete(@"b:\SerialDatas.txt"); }
                 }
-                // Clears the service log at every start. Windows paths ignore case, so this is the
-                // same file GetLog appends to as "log.txt".
+                // Clears the service log at every start; it is the same file GetLog appends to.
                 if (File.Exists(Application.StartupPath + @"\Log.txt"))
                 { File.Delete(Application.StartupPath + @"\Log.txt"); }
                 if (File.Exists(@"b:\OutRelays.txt"))
@@ -294,7 +293,7 @@ namespace ValneVik
                 LblHeader.ForeColor = Color.Red;
                 this.Text = MainCaption + "  " + Versiontxt;
                 cmbPressureUnit.Text = PressureUnit;
-                this.ShowLink();
+                ShowLink();
                 WindowState = FormWindowState.Maximized;
                 PBCurve.BorderStyle = BorderStyle.FixedSingle;
                 txtBarcode.SelectAll();
@@ -319,9 +318,6 @@ namespace ValneVik
                 RS232.Handshake = System.IO.Ports.Handshake.None;
                 RS232.Parity = System.IO.Ports.Parity.None;
                 RS232.StopBits = System.IO.Ports.StopBits.One;
-                // DataReceived fires only once 100000 bytes are buffered. Reading must not depend
-                // on that event for short replies.
-                RS232.ReceivedBytesThreshold = 100000;
                 RS232.Open();
                 // Set after Open. RTS follows whether the vacuum button currently shows the active
                 // test colour.
@@ -351,7 +347,6 @@ namespace ValneVik
                 RS232Marker.Handshake = System.IO.Ports.Handshake.None;
                 RS232Marker.Parity = System.IO.Ports.Parity.None;
                 RS232Marker.StopBits = System.IO.Ports.StopBits.One;
-                RS232Marker.ReceivedBytesThreshold = 100000;
                 RS232Marker.Open();
                 RS232Marker.RtsEnable = true;
                 sbPortstatusMarker.Text = RS232Marker.PortName + " opened";
@@ -371,7 +366,7 @@ namespace ValneVik
             {
                 // Writes to two files: the service log next to the exe and the dated detail log.
                 // Before logFilename is set, the second write throws and a message box is shown.
-                File.AppendAllText(Application.StartupPath + "\\log.txt", StrToLog + "\r\n");//سرویسی
+                File.AppendAllText(Application.StartupPath + "\\Log.txt", StrToLog + "\r\n");//سرویسی
                 File.AppendAllText(logFilename, StrToLog + "\r\n");//تفصیلی
             }
             catch (Exception exneg)

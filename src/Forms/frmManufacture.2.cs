@@ -9,13 +9,9 @@ namespace ValneVik.Forms;
 
 public partial class frmManufacture : Form
 {
-    public static decimal NUDpastValue;
 
-    public static decimal NUDNozzelMem;
 
-    public static bool CTRL;
 
-    public static frmMain.LeakNozzel[] TempNozzels;
 
     /// <summary>
     /// Colours each lamp for the nozzle selected in NUDNozzel. It is red when that nozzle's relay

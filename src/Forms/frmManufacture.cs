@@ -201,10 +201,7 @@ namespace ValneVik.Forms
         public static Label label54;
         public static Label label55;
 
-        public static long RPressure;
 
-        public static decimal NUDNozzelMem;
-        public static bool CTRL;
 
         private System.ComponentModel.IContainer components = null;
 
@@ -213,7 +210,6 @@ namespace ValneVik.Forms
             InitializeComponent();
         }
 
-        public static frmMain.LeakNozzel[] TempNozzels;
         /// <summary>
         /// Loads the settings screen from frmMain. Nozzel array reference, calibration, limits,
         /// sampling lengths, factory and both serial ports are copied into the controls.
