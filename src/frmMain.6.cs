@@ -676,13 +676,13 @@ namespace ValneVik
         {
             try
             {
-                if (Nozzels[n].MarkEnable)
+                // n < 0 is the park position that GoParkMarker queues; MarkIt handles it.
+                if (n < 0 || Nozzels[n].MarkEnable)
                 {
                     RTBMarkerIncom.Text = RTBMarkerIncom.Text + "--->   " + (n + 1) + "    Queued.\r\n";
                     MarkInfo mi = new MarkInfo();
                     mi.MarkerNozzelNo = "" + n;
-                    if (!DoTxtBarcode)
-                        mi.MarkerString = Nozzels[n].Barcode;
+                    mi.MarkerString = (DoTxtBarcode || n < 0) ? "" : Nozzels[n].Barcode;
                     // A manual mark, where DoTxtBarcode is true, always uses the barcode box. An
                     // empty text is never queued.
                     if (mi.MarkerString == "")
@@ -869,10 +869,9 @@ namespace ValneVik
                 Thread.Sleep(10);
                 if (CBAutoStart.Checked)
                 {
-                    // Picks a start nozzle from the current millisecond: (ms+250)*Qty/1000. With 4
-                    // nozzles this gives 1 to 4. With other counts the index can fall outside 1 to
+                    // Picks a start nozzle from the current millisecond: ms*Qty/1000 + 1 gives 1 to
                     // NozzelsQty.
-                    snd = ((DateTime.Now.Millisecond + 250) * NozzelsQty) / 1000;
+                    snd = (DateTime.Now.Millisecond * NozzelsQty) / 1000 + 1;
                     Nozzels[snd - 1].BtnStartClicked = true;
                 }
             }
