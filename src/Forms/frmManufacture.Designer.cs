@@ -215,7 +215,7 @@ namespace ValneVik.Forms
             // 
             label25.Location = new global::System.Drawing.Point(70, 18);
             label25.Name = "label25";
-            label25.Size = new global::System.Drawing.Size(90, 32);
+            label25.Size = new global::System.Drawing.Size(70, 32);
             label25.Text = "Serial No";
             groupBox3.Controls.Add(label25);
             // 
@@ -223,7 +223,7 @@ namespace ValneVik.Forms
             // 
             label26.Location = new global::System.Drawing.Point(165, 18);
             label26.Name = "label26";
-            label26.Size = new global::System.Drawing.Size(90, 32);
+            label26.Size = new global::System.Drawing.Size(70, 32);
             label26.Text = "Pressure 1";
             groupBox3.Controls.Add(label26);
             // 
@@ -231,7 +231,7 @@ namespace ValneVik.Forms
             // 
             label27.Location = new global::System.Drawing.Point(240, 18);
             label27.Name = "label27";
-            label27.Size = new global::System.Drawing.Size(90, 32);
+            label27.Size = new global::System.Drawing.Size(70, 32);
             label27.Text = "A2D 1";
             groupBox3.Controls.Add(label27);
             // 
@@ -239,7 +239,7 @@ namespace ValneVik.Forms
             // 
             label28.Location = new global::System.Drawing.Point(350, 18);
             label28.Name = "label28";
-            label28.Size = new global::System.Drawing.Size(90, 32);
+            label28.Size = new global::System.Drawing.Size(70, 32);
             label28.Text = "Pressure 2";
             groupBox3.Controls.Add(label28);
             // 
@@ -247,7 +247,7 @@ namespace ValneVik.Forms
             // 
             label29.Location = new global::System.Drawing.Point(425, 18);
             label29.Name = "label29";
-            label29.Size = new global::System.Drawing.Size(90, 32);
+            label29.Size = new global::System.Drawing.Size(70, 32);
             label29.Text = "A2D 2";
             groupBox3.Controls.Add(label29);
             // 
@@ -255,7 +255,7 @@ namespace ValneVik.Forms
             // 
             label30.Location = new global::System.Drawing.Point(535, 18);
             label30.Name = "label30";
-            label30.Size = new global::System.Drawing.Size(90, 32);
+            label30.Size = new global::System.Drawing.Size(70, 32);
             label30.Text = "Slope";
             groupBox3.Controls.Add(label30);
             // 
@@ -263,7 +263,7 @@ namespace ValneVik.Forms
             // 
             label31.Location = new global::System.Drawing.Point(610, 18);
             label31.Name = "label31";
-            label31.Size = new global::System.Drawing.Size(90, 32);
+            label31.Size = new global::System.Drawing.Size(70, 32);
             label31.Text = "Offset";
             groupBox3.Controls.Add(label31);
             // 
@@ -279,7 +279,7 @@ namespace ValneVik.Forms
             // 
             label38.Location = new global::System.Drawing.Point(880, 18);
             label38.Name = "label38";
-            label38.Size = new global::System.Drawing.Size(90, 32);
+            label38.Size = new global::System.Drawing.Size(70, 32);
             label38.Text = "A2D";
             groupBox3.Controls.Add(label38);
             // 
