@@ -149,6 +149,8 @@ namespace ValneVik
                     {
 
                         BtnShutdown.PerformClick();
+                        // The shutdown stopped the timer and closed the form: the tick ends here.
+                        if (!MainTimer.Enabled) return;
                     }
                 }
 

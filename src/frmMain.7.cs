@@ -450,6 +450,12 @@ namespace ValneVik
 
         private void BtnStopMarker_Click(object sender, EventArgs e)
         {
+            // Drops the marks that wait and takes the marker as free. Nothing is sent to it.
+            MarkerQueue.Clear();
+            MarkerIsBusy = false;
+            sbQueue.Text = "";
+            RTBMarkerQueue.Text = "";
+            sbMarkerQueueCount.Text = "0";
         }
 
         private void BtnTodayReport_Click(object sender, EventArgs e)

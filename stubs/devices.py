@@ -8,8 +8,9 @@ Tester board: takes frames "TID RID F AAAA LL DATA CS" (CR LF; F 'r' writes PLC 
 byte; CS is the byte sum mod 256 in upper-case hex without padding); text that is no valid frame is
 ignored. The relay word is RAM[42..43]. Every 50 ms it sends "RID TID r 0060 0A DATA CS" CR with
 RAM 0x60..0x69: 96/97 the key inputs, then vacuum, low, high and DP counts (16 bits, high byte
-first). Each sensor's count moves toward its supply while its fill valve's bit is on, falls back to
-ambient fast while the relief bit is on, and otherwise leaks toward ambient at --leak counts/s.
+first). The nozzles share the sensors: each count moves toward its supply while any nozzle's fill
+valve for it is on, falls back to ambient fast while any nozzle's relief bit is on, and otherwise
+leaks toward ambient at --leak counts/s.
 
 Marker: takes 0x06 frames (0x06 cmd addrHi addrLo data [0x0D]) and text lines ending CR. After
 each text line is marked it answers "+=" and the last byte written to RAM address 0x31.
@@ -25,8 +26,8 @@ p.add_argument('--rid', default='03')
 p.add_argument('--tid', default='66')
 p.add_argument('--leak', type=float, default=0, help='leak-down rate in counts per second')
 p.add_argument('--keys', default='0000', help='key inputs, bytes 96 and 97 as 4 hex digits')
-p.add_argument('--fill-bits', default='0,1,2', help='relay bits that fill the vacuum, low and high sensors')
-p.add_argument('--relief-bit', type=int, default=3)
+p.add_argument('--fill-bits', default='0,1,2 9,10,11', help='relay bits that fill the vacuum, low and high sensors, a group a nozzle')
+p.add_argument('--relief-bits', default='3,12', help='relief relay bits, one a nozzle')
 p.add_argument('--ambient', default='40000,4000,4000,4000', help='counts at no pressure: vacuum, low, high, DP')
 p.add_argument('--supply', default='16000,24000,52000,4000', help='counts of the supplies: vacuum, low, high, DP')
 p.add_argument('--mark-time', type=float, default=0.5, help='seconds a marking takes')
@@ -51,7 +52,8 @@ eeprom = bytearray(0x10000)
 ram[96], ram[97] = bytes.fromhex(a.keys)
 ambient = [float(x) for x in a.ambient.split(',')]
 supply = [float(x) for x in a.supply.split(',')]
-fill_bits = [int(x) for x in a.fill_bits.split(',')] + [None]
+fill_bits = [[int(x) for x in nozzle.split(',')] for nozzle in a.fill_bits.split()]
+relief_bits = [int(x) for x in a.relief_bits.split(',')]
 level = list(ambient)
 leak = a.leak
 FILL_RATE, RELIEF_RATE = 40000.0, 80000.0
@@ -76,10 +78,9 @@ def take_frame(line):
 def step(dt):
     relays = ram[42] * 256 + ram[43]
     for i in range(4):
-        bit = fill_bits[i]
-        if relays >> a.relief_bit & 1:
+        if any(relays >> bit & 1 for bit in relief_bits):
             target, rate = ambient[i], RELIEF_RATE
-        elif bit is not None and relays >> bit & 1:
+        elif any(i < len(bits) and relays >> bits[i] & 1 for bits in fill_bits):
             target, rate = supply[i], FILL_RATE
         else:
             target, rate = ambient[i], leak

@@ -61,5 +61,42 @@ namespace ValneVik.Tests
                 Assert.True(frmMain.Nozzels[0].BtnStartClicked || frmMain.Nozzels[1].BtnStartClicked);
             }
         }
+
+        [Fact]
+        public void MarkOnlyStart_QueuesTheNozzlesBarcodeAndRunsNoTest()
+        {
+            using (var bench = new Bench())
+            {
+                bench.Main.CBMarkOnly.Checked = true;
+                frmMain.Nozzels[0].Barcode = "PLT1-0042";
+                Bench.Call(bench.Main, "NozzelsStart_Click", 0);
+                Assert.False(frmMain.Nozzels[0].Starts);
+                var mark = frmMain.MarkerQueue.Single();
+                Assert.Equal("0", mark.MarkerNozzelNo);
+                Assert.Equal("PLT1-0042", mark.MarkerString);
+            }
+        }
+
+        [Fact]
+        public void MarkerStop_DropsTheWaitingMarks_SoTheTickSendsNothing()
+        {
+            using (var bench = new Bench())
+            using (var marker = new Pty())
+            {
+                frmMain.ComPortMarker = marker.Path;
+                Assert.True(frmMain.SetRS232Marker());
+                marker.ReadAll();
+                frmMain.MarkItQueue(0, false);
+                frmMain.MarkItQueue(0, false);
+                frmMain.MarkerIsBusy = true;
+                bench.Main.BtnStopMarker.PerformClick();
+                Assert.Empty(frmMain.MarkerQueue);
+                Assert.Equal("", frmMain.sbQueue.Text);
+
+                Bench.Call(bench.Main, "MainTimer_Tick", null, EventArgs.Empty);
+                frmMain.MainTimer.Enabled = false;
+                Assert.Empty(marker.ReadAll());
+            }
+        }
     }
 }

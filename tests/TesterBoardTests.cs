@@ -91,7 +91,7 @@ namespace ValneVik.Tests
                 frmMain.ProcessCmdKeys();
                 n[0].BtnStopClicked = n[1].BtnStopClicked = false;
 
-                frmMain.PLC_RAM[97] = 0x01 | 0x02;
+                frmMain.PLC_RAM[97] = 0x01 | 0x10;
                 frmMain.ProcessCmdKeys();
                 Assert.True(n[0].BtnStartClicked);
                 Assert.False(n[1].BtnStartClicked);
