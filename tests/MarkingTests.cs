@@ -85,7 +85,6 @@ namespace ValneVik.Tests
             {
                 frmMain.ComPortMarker = marker.Path;
                 Assert.True(frmMain.SetRS232Marker());
-                marker.ReadAll();
                 frmMain.MarkItQueue(0, false);
                 frmMain.MarkItQueue(0, false);
                 frmMain.MarkerIsBusy = true;
