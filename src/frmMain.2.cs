@@ -215,18 +215,18 @@ namespace ValneVik
 
                     // The company name is written with Encoding.Default, so characters that the
                     // ANSI code page cannot hold may come back as "?". When that happens, the name
-                    // is read again from gifnoc.ini, and then config.ini is loaded back into
-                    // WholeConfig for the rest of the program.
+                    // is read again from gifnoc.ini, and then the settings just read (config.ini
+                    // or its fallback) are put back into WholeConfig for the rest of the program.
                     if (ManufactureName.Contains("?"))
                     {
+                        string[] LoadedConfig = WholeConfig;
 
                         // The first read only sizes an array that the next line replaces. The file
                         // is read twice.
                         WholeConfig = new string[File.ReadAllLines(Application.StartupPath + "\\gifnoc.ini", Encoding.Default).Length];
                         WholeConfig = File.ReadAllLines(Application.StartupPath + "\\gifnoc.ini", Encoding.Default);
                         ManufactureName = ReadArgument("CompName", "شرکت مهندسی نمونه");
-                        WholeConfig = new string[File.ReadAllLines(Application.StartupPath + "\\config.ini", Encoding.Default).Length];
-                        WholeConfig = File.ReadAllLines(Application.StartupPath + "\\config.ini", Encoding.Default);
+                        WholeConfig = LoadedConfig;
 
                     }
 
@@ -240,16 +240,16 @@ namespace ValneVik
                     GetLog("LoadSetting():\r\n<" + LastArgument + "> " + e.Message);
                     System.Windows.Forms.MessageBox.Show("LoadSetting():\r\n<" + LastArgument + "> " + e.Message + "\r\n\r\n(اگر فکر میکنید همه چیز درست است،\r\nلطفا فرمت اعداد در تنظیمات ویندوز را هم چک کنید)\r\nشاید علامت ممیز به شکل دیگری تعریف شده باشد.ا\r\n\r\nIf you think every thing is ok,\r\nYou need to check, Numbers Format in windows setting.!", "خطا در تفسیر پارامتر Error in translating a parameter.");
                     // First failure: switch to config.bak, which SaveSetting makes from the
-                    // previous config.ini before each save.
-                    if ( i == 1 )
+                    // previous config.ini before each save, when there is one yet.
+                    if ( i == 1 && File.Exists(Application.StartupPath + "\\config.bak") )
                     {
                         WholeConfig = new string[File.ReadAllLines(Application.StartupPath + "\\config.bak", Encoding.Default).Length];
                         WholeConfig = File.ReadAllLines(Application.StartupPath + "\\config.bak", Encoding.Default);
                         GetLog("------------------Config.bak replaced.");
                     }
-                    // Second failure: switch to gifnoc.ini, the last fallback. A third failure has
-                    // no further file to try.
-                    if ( i == 2 )
+                    // Second failure: switch to gifnoc.ini, the last fallback, when it exists. A
+                    // third failure has no further file to try.
+                    if ( i == 2 && File.Exists(Application.StartupPath + "\\gifnoc.ini") )
                     {
                         WholeConfig = new string[File.ReadAllLines(Application.StartupPath + "\\gifnoc.ini", Encoding.Default).Length];
                         WholeConfig = File.ReadAllLines(Application.StartupPath + "\\gifnoc.ini", Encoding.Default);
@@ -474,8 +474,9 @@ namespace ValneVik
         }
 
         /// <summary>
-        /// Turns each character into its code in lowercase hex with no padding. For example "AB"
-        /// gives "4142", and a code of 0x0A gives just "a".
+        /// Turns each character into its code in lowercase hex, padded to two digits so that
+        /// ToCharcter reads it back in pairs. For example "AB" gives "4142", and a code of 0x0A
+        /// gives "0a".
         /// </summary>
         public static string ToHex(string strInput)
         {
@@ -486,7 +487,7 @@ namespace ValneVik
                 for ( int i = 0 ; i < StrInp.Length ; i++ )
                 {
                     Char value = StrInp[i];
-                    TempStr += Convert.ToString((int)value, 16);
+                    TempStr += ((int)value).ToString("x2");
                 }
             }
             catch ( Exception e )
@@ -499,7 +500,8 @@ namespace ValneVik
         /// <summary>
         /// Reads the input as two-digit hex pairs and turns each pair into one character. For
         /// example "4142" gives "AB". With an odd length the last digit is ignored, and an empty
-        /// input gives "".
+        /// input gives "". A pair that is not hex throws after its message, so LoadSetting falls
+        /// back to the next settings file.
         /// </summary>
         public static string ToCharcter(string strInput)
         {
@@ -518,6 +520,7 @@ namespace ValneVik
             {
                 GetLog(e.Message);
                 System.Windows.Forms.MessageBox.Show(":لطفا این تصویر را ارسال کنید:\r\n\r\n" + e.Message, ".__________.dEBUG NOTE 27 .__________.");
+                throw;
             }
             return TempStr;
         }
@@ -563,10 +566,12 @@ namespace ValneVik
             {
                 int yY, mM, dD;
                 PersianCalendar ppcal = new PersianCalendar();
+                // One reading of the clock, so year, month and day belong to the same instant.
+                DateTime Now = DateTime.Now;
 
-                yY = ppcal.GetYear(DateTime.Now);
-                mM = ppcal.GetMonth(DateTime.Now);
-                dD = ppcal.GetDayOfMonth(DateTime.Now);
+                yY = ppcal.GetYear(Now);
+                mM = ppcal.GetMonth(Now);
+                dD = ppcal.GetDayOfMonth(Now);
                 Result = yY.ToString();
                 // Month and day are padded by hand to keep a fixed width, so the dates sort as
                 // text.

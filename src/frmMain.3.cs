@@ -25,10 +25,12 @@ namespace ValneVik
             {
                 int Year, Month, Day;
                 PersianCalendar ParsianCalendar = new PersianCalendar();
+                // One reading of the clock, so year, month and day belong to the same instant.
+                DateTime Now = DateTime.Now;
 
-                Year = ParsianCalendar.GetYear(DateTime.Now);
-                Month = ParsianCalendar.GetMonth(DateTime.Now);
-                Day = ParsianCalendar.GetDayOfMonth(DateTime.Now);
+                Year = ParsianCalendar.GetYear(Now);
+                Month = ParsianCalendar.GetMonth(Now);
+                Day = ParsianCalendar.GetDayOfMonth(Now);
                 ShamsiDate = Year.ToString();
                 // Month and day are zero-padded to two digits, so the date sorts as text, for
                 // example 1402/07/05.
@@ -51,8 +53,8 @@ namespace ValneVik
             try
             {
                 // Re-entrancy guard: Application.DoEvents near the end can pump another Tick while
-                // this one is still running. An exception skips the reset at the end, which leaves
-                // the flag set.
+                // this one is still running. An exception skips the reset at the end, so the catch
+                // resets the flag too.
                 if (timerflag)
                 {
                     return;
@@ -127,7 +129,9 @@ namespace ValneVik
                 Online.Visible = (OnlineTimeout > 0);
 
                 /////////////// Shutdown logic 
-                if ((int.Parse(txtFail.Text) < 0) || Nozzels[0].StartKey)
+                // A fail count that is no number, such as an empty box while it is retyped, is
+                // not negative.
+                if ((int.TryParse(txtFail.Text, out int FailCount) && FailCount < 0) || Nozzels[0].StartKey)
                 {
                     Shuttdown_TM++;
                 }
@@ -136,15 +140,15 @@ namespace ValneVik
                     Shuttdown_TM = 0;
                     LblMsg = "";
                 }
-                // A countdown appears after about one second of holding. Insert(1, ",") assumes
-                // the number has at least two digits. At the 150 ms interval, ticks 7 and 8 give
-                // 33-7+10=36 and 35, shown as "3,6" and "3,5".
-                if (Shuttdown_TM > (1000 / MainTimer.Interval)) LblMsg = ("دستگاه خاموش شود درکمتر از   " + (5000 / MainTimer.Interval - Shuttdown_TM + 10).ToString().Insert(1, ",") + "   ثانیه");
+                // A countdown appears after about one second of holding and shows the seconds
+                // left until the shutdown fires. At the 150 ms interval, tick 7 shows (40+1-7) *
+                // 0.15 = "5.1".
+                if (Shuttdown_TM > (1000 / MainTimer.Interval)) LblMsg = ("دستگاه خاموش شود درکمتر از   " + ((6000 / MainTimer.Interval + 1 - Shuttdown_TM) * MainTimer.Interval / 1000M).ToString("0.0") + "   ثانیه");
                 // After about six seconds the shutdown fires. A negative fail count only shows a
                 // message and never shuts down.
                 if (Shuttdown_TM > (6000 / MainTimer.Interval))
                 {
-                    if (int.Parse(txtFail.Text) < 0) LblMsg = ".مثلن دستگاه خاموش شد\r\n!(لطفا علامت منفی را از مردودیها بردارید)";
+                    if (FailCount < 0) LblMsg = ".مثلن دستگاه خاموش شد\r\n!(لطفا علامت منفی را از مردودیها بردارید)";
                     else
                     {
 
@@ -361,6 +365,7 @@ namespace ValneVik
                 // The gauge rectangle is sized for one station's slice of the shared image. The
                 // manufacture view below recomputes it at full width.
                 AnlgGaugeLocation = new Rectangle((int)(gr.VisibleClipBounds.Width * BorderPercent / NozzelsQty), (int)(gr.VisibleClipBounds.Height * (TimePercent + BorderPercent)), (int)((gr.VisibleClipBounds.Width / NozzelsQty) - gr.VisibleClipBounds.Width * (BorderPercent * 2) / NozzelsQty), (int)(gr.VisibleClipBounds.Height * AGPercent));
+                gr.Dispose();
                 pastRelays = Relays;
                 // Outside manufacture mode, Relays is rebuilt every tick as the OR of every
                 // station's relays.
@@ -389,7 +394,7 @@ namespace ValneVik
                     if (!ManufactureLoaded)
                     {
                         Relays |= Nozzels[n].Relays;
-                        NozzelShow(n, Graphics.FromImage(PBCurve.Image));
+                        using (Graphics NozzelGraphics = Graphics.FromImage(PBCurve.Image)) NozzelShow(n, NozzelGraphics);
                     }
                 }
                 OutRelays(Relays);
@@ -398,15 +403,15 @@ namespace ValneVik
                 if (ManufactureLoaded)
                 {
                     decimal Temp3 = A2DCHANNEL[Nozzels[(int)frmManufacture.NUDNozzel.Value - 1].VacuumChannel];
-                    frmManufacture.LblVacSensor.Text = "Vacuum = " + Math.Round((decimal.Parse(frmManufacture.TxtVacPressure2.Text) - decimal.Parse(frmManufacture.TxtVacPressure1.Text)) / (decimal.Parse(frmManufacture.TxtVacATD2.Text) - decimal.Parse(frmManufacture.TxtVacATD1.Text)) * (Temp3 - decimal.Parse(frmManufacture.TxtVacATD1.Text)) + decimal.Parse(frmManufacture.TxtVacPressure1.Text), DecimalPlace).ToString() + " " + PressureUnit;
+                    if (CalPoints(frmManufacture.TxtVacPressure1, frmManufacture.TxtVacPressure2, frmManufacture.TxtVacATD1, frmManufacture.TxtVacATD2)) frmManufacture.LblVacSensor.Text = "Vacuum = " + Math.Round((decimal.Parse(frmManufacture.TxtVacPressure2.Text) - decimal.Parse(frmManufacture.TxtVacPressure1.Text)) / (decimal.Parse(frmManufacture.TxtVacATD2.Text) - decimal.Parse(frmManufacture.TxtVacATD1.Text)) * (Temp3 - decimal.Parse(frmManufacture.TxtVacATD1.Text)) + decimal.Parse(frmManufacture.TxtVacPressure1.Text), DecimalPlace).ToString() + " " + PressureUnit;
                     frmManufacture.LblA2DVac.Text = Temp3.ToString();
                     Temp3 = A2DCHANNEL[Nozzels[(int)frmManufacture.NUDNozzel.Value - 1].LowChannel];
-                    frmManufacture.LblLowSensor.Text = "Low = " + Math.Round((decimal.Parse(frmManufacture.TxtLowPressure2.Text) - decimal.Parse(frmManufacture.TxtLowPressure1.Text)) / (decimal.Parse(frmManufacture.TxtLowATD2.Text) - decimal.Parse(frmManufacture.TxtLowATD1.Text)) * (Temp3 - decimal.Parse(frmManufacture.TxtLowATD1.Text)) + decimal.Parse(frmManufacture.TxtLowPressure1.Text), DecimalPlace).ToString() + " " + PressureUnit;
+                    if (CalPoints(frmManufacture.TxtLowPressure1, frmManufacture.TxtLowPressure2, frmManufacture.TxtLowATD1, frmManufacture.TxtLowATD2)) frmManufacture.LblLowSensor.Text = "Low = " + Math.Round((decimal.Parse(frmManufacture.TxtLowPressure2.Text) - decimal.Parse(frmManufacture.TxtLowPressure1.Text)) / (decimal.Parse(frmManufacture.TxtLowATD2.Text) - decimal.Parse(frmManufacture.TxtLowATD1.Text)) * (Temp3 - decimal.Parse(frmManufacture.TxtLowATD1.Text)) + decimal.Parse(frmManufacture.TxtLowPressure1.Text), DecimalPlace).ToString() + " " + PressureUnit;
                     frmManufacture.LblA2DLow.Text = Temp3.ToString();
                     Temp3 = A2DCHANNEL[Nozzels[(int)frmManufacture.NUDNozzel.Value - 1].HighChannel];
-                    frmManufacture.LblHighSensor.Text = "High = " + Math.Round((decimal.Parse(frmManufacture.TxtHighPressure2.Text) - decimal.Parse(frmManufacture.TxtHighPressure1.Text)) / (decimal.Parse(frmManufacture.TxtHighATD2.Text) - decimal.Parse(frmManufacture.TxtHighATD1.Text)) * (Temp3 - decimal.Parse(frmManufacture.TxtHighATD1.Text)) + decimal.Parse(frmManufacture.TxtHighPressure1.Text), DecimalPlace).ToString() + " " + PressureUnit;
+                    if (CalPoints(frmManufacture.TxtHighPressure1, frmManufacture.TxtHighPressure2, frmManufacture.TxtHighATD1, frmManufacture.TxtHighATD2)) frmManufacture.LblHighSensor.Text = "High = " + Math.Round((decimal.Parse(frmManufacture.TxtHighPressure2.Text) - decimal.Parse(frmManufacture.TxtHighPressure1.Text)) / (decimal.Parse(frmManufacture.TxtHighATD2.Text) - decimal.Parse(frmManufacture.TxtHighATD1.Text)) * (Temp3 - decimal.Parse(frmManufacture.TxtHighATD1.Text)) + decimal.Parse(frmManufacture.TxtHighPressure1.Text), DecimalPlace).ToString() + " " + PressureUnit;
                     frmManufacture.LblA2DHigh.Text = Temp3.ToString();
-                    if (decimal.Parse(frmManufacture.TxtDpATD2.Text) - decimal.Parse(frmManufacture.TxtDpATD1.Text) == 0)
+                    if (!CalPoints(frmManufacture.TxtDpPressure1, frmManufacture.TxtDpPressure2, frmManufacture.TxtDpATD1, frmManufacture.TxtDpATD2))
                     {
                         frmManufacture.LblDpSensor.Text = ("Dp = division by zero.");
                     }
@@ -419,11 +424,12 @@ namespace ValneVik
 
                     gr = Graphics.FromImage(frmManufacture.PBCurve.Image);
                     AnlgGaugeLocation = new Rectangle((int)(gr.VisibleClipBounds.Width * BorderPercent), (int)(gr.VisibleClipBounds.Height * (TimePercent + BorderPercent)), (int)(gr.VisibleClipBounds.Width - gr.VisibleClipBounds.Width * (BorderPercent * 2)), (int)(gr.VisibleClipBounds.Height * AGPercent));
+                    gr.Dispose();
                     // NozzelShow sizes its drawing from NozzelsQty. Setting it to 1 draws the
                     // chosen station full width, and the count is restored right after.
                     int tmpNQTY = NozzelsQty;
                     NozzelsQty = 1;
-                    NozzelShow((int)frmManufacture.NUDNozzel.Value - 1, Graphics.FromImage(frmManufacture.PBCurve.Image));
+                    using (Graphics NozzelGraphics = Graphics.FromImage(frmManufacture.PBCurve.Image)) NozzelShow((int)frmManufacture.NUDNozzel.Value - 1, NozzelGraphics);
                     NozzelsQty = tmpNQTY;
                     frmManufacture.PBCurve.Refresh();
                 }
@@ -476,7 +482,17 @@ namespace ValneVik
             {
                 GetLog(d.Message);
                 System.Windows.Forms.MessageBox.Show(":لطفا این تصویر را ارسال کنید:\r\n\r\n" + d.Message, ".__________.dEBUG NOTE 9 .__________.");
+                timerflag = false;
             }
+        }
+
+        /// <summary>
+        /// True when the service screen holds two calibration points of one sensor that a line
+        /// goes through: all four fields are numbers and the two A2D readings differ.
+        /// </summary>
+        static bool CalPoints(TextBox Pressure1, TextBox Pressure2, TextBox ATD1, TextBox ATD2)
+        {
+            return decimal.TryParse(Pressure1.Text, out _) && decimal.TryParse(Pressure2.Text, out _) && decimal.TryParse(ATD1.Text, out decimal X1) && decimal.TryParse(ATD2.Text, out decimal X2) && X1 != X2;
         }
 
         public static void GoParkMarker(int n)

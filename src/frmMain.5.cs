@@ -74,10 +74,9 @@ namespace ValneVik
 				var a = Nozzels[n].StepTimer;
 				// A leading "0" is added to values like ".53" before truncation.
 				if (a.StartsWith(".")) a = "0" + a;
-				// Keeps one digit after the decimal point, so "12.345" becomes "12.3". StepTimer
-				// has to contain a '.'. If it does not, IndexOf returns -1, Substring(0, 1) keeps
-				// only the first character, and an empty string throws.
-				a = a.Substring(0, a.IndexOf(".") + 2);
+				// Keeps one digit after the decimal point, so "12.345" becomes "12.3" and "12."
+				// becomes "12.0". A whole number such as "12" is shown as it is.
+				if (a.Contains(".")) a = (a + "0").Substring(0, a.IndexOf(".") + 2);
 				gr.DrawString("(" + a + "s)", new Font("Arial", 15f, FontStyle.Regular, GraphicsUnit.Point, 178), AnlgForeColor.Brush, new PointF(rt.X + rt.Width / 2f - 70f, rt.Y + rt.Height / 2f - 35f));
 				gr.DrawString(Nozzels[n].SequenceText, new Font("B Titr", 15f, FontStyle.Bold, GraphicsUnit.Point, 178), AnlgForeColor.Brush, new PointF(rt.X + rt.Width / 2f - 70f, rt.Y + rt.Height / 2f - 10f));
 				gr.DrawString("x " + CurveCoff.ToString() + " " + PressureUnit, new Font("Arial", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 178), Brushes.Blue, new PointF(rt.X + 5f, rt.Y + rt.Height - 15f));
@@ -406,7 +405,7 @@ namespace ValneVik
 						// one-digit value gives "-.5".
 						cl = Math.Round((Nozzels[n].StopTime - Nozzels[n].StartTime).TotalMilliseconds / 100).ToString();
 						cl = cl.Insert(cl.Length - 1, ".");
-						gr.DrawString("پایانه " + (n + 1).ToString() + "\r\n" + cl + " s", new Font("B_Titr", 15f, FontStyle.Bold, GraphicsUnit.Point, 178), p, new PointF(Nozzels[n].BtnStopX + Nozzels[n].BtnStopWidth + 45, Nozzels[n].BtnStopY - 5));
+						gr.DrawString("پایانه " + (n + 1).ToString() + "\r\n" + cl + " s", new Font("B Titr", 15f, FontStyle.Bold, GraphicsUnit.Point, 178), p, new PointF(Nozzels[n].BtnStopX + Nozzels[n].BtnStopWidth + 45, Nozzels[n].BtnStopY - 5));
 					}
 					// The report overlay is drawn only with the fourth station's panel, which sits
 					// in the leftmost column when there are 4 stations.

@@ -18,6 +18,9 @@ namespace ValneVik
         public static void RS232Incom()
         {
             string BuzData = "";
+            // The marker's bytes of this call: read once, then scanned for binary frames and for
+            // its text replies.
+            byte[] b1 = new byte[0];
             try
             {
                 if (RS232.IsOpen)
@@ -56,11 +59,11 @@ namespace ValneVik
                     SerialCharInputs = SerialCharInputs.Remove(0, SerialCharInputs.IndexOf((char)Seperator) + 1);
                 }
 
-                int i = 0;
+                int i = -1;
                 if ((RS232Marker.IsOpen) && (RS232Marker.BytesToRead > 0))
                 {
-                    byte[] b1 = new byte[0];
-                    RS232Marker.Read(b1, 0, RS232Marker.BytesToRead);
+                    b1 = new byte[RS232Marker.BytesToRead];
+                    RS232Marker.Read(b1, 0, b1.Length);
                     if (BtnRalriTor.Visible)
                     { File.AppendAllText(pather, "at:" + DateTime.Now.TimeOfDay + " Received<-----: " + BinArrayToString(b1) + "\r\n\r\n"); }
 
@@ -73,11 +76,12 @@ namespace ValneVik
                     i = Array.FindIndex(SerialByteInputs, (bt => bt == 0x06));
                 }
                 // The loop runs only while more than four bytes follow the 0x06. A partial frame
-                // stays in SerialByteInputs until more bytes arrive.
+                // stays in SerialByteInputs until more bytes arrive. Without new marker bytes i
+                // stays -1 and nothing is read again.
                 while (i > -1 && SerialByteInputs.Length - i > 4)
                 {
-                    // Only type 0x00 is handled. For any other type nothing is removed, FindIndex
-                    // returns the same i and the loop repeats without progress.
+                    // Only type 0x00 is handled. Any other type is stepped over: the search for
+                    // the next 0x06 goes on after it.
                     switch (SerialByteInputs[i + 1])
                     {
                         case 0x00:
@@ -116,8 +120,11 @@ namespace ValneVik
                             Buffer.BlockCopy(rest, 0, SerialByteInputs, i, rest.Length);
                             Array.Resize(ref SerialByteInputs, SerialByteInputs.Length - 5);
                             break;
+                        default:
+                            i++;
+                            break;
                     }
-                    i = Array.FindIndex(SerialByteInputs, (bt => bt == 0x06));
+                    i = Array.FindIndex(SerialByteInputs, i, (bt => bt == 0x06));
                 }
             }
             catch (Exception strAl)
@@ -136,11 +143,11 @@ namespace ValneVik
                 {
                     RTBMarkerIncom.Text = RTBMarkerIncom.Text.Remove(0, RTBMarkerIncom.Text.Length - 100);
                 }
-                if ((RS232Marker.IsOpen) && (RS232Marker.BytesToRead > 0))
+                if ((RS232Marker.IsOpen) && (b1.Length > 0))
                 {
                     string MarkMsg = "";
                     MarkerStartTime = DateTime.Now;
-                    string sar = RS232Marker.ReadExisting();
+                    string sar = RS232Marker.Encoding.GetString(b1);
                     MarkerSerialCharInputs += sar;
                     // A marker reply is "+=" followed by one character. The check waits until that
                     // character has arrived before acting on it.
@@ -289,7 +296,7 @@ namespace ValneVik
                     // shortcut. Shortcuts are ignored while the barcode box has focus, so typed
                     // barcodes are not taken as commands.
                     char[] chrKey = e.KeyChar.ToString().ToUpper().ToCharArray();
-                    switch ((byte)chrKey[0])
+                    switch ((int)chrKey[0])
                     {
                         case 72: //H
                             BtnRalriTor.PerformClick();
@@ -662,6 +669,8 @@ namespace ValneVik
                     {
                         if (ex22.Message.Contains("The process cannot access the file"))
                             LblMsg = "    دسترسی به فایل گزارش قطع شده    \r\n          گزارشها ثبت نمیشوند!ـ";
+                        else
+                            GetLog(ex22.Message);
                     }
                 }
             }

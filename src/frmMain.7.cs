@@ -94,11 +94,12 @@ namespace ValneVik
                     }
                     else if (((mouseX > (Nozzels[i].BtnStopX + Nozzels[i].BtnStopWidth + 5)) && (mouseX < ((Nozzels[i].BtnStopX + Nozzels[i].BtnStopWidth) + 40))) && ((mouseY > Nozzels[i].BtnStopY) && (mouseY < (Nozzels[i].BtnStopY + Nozzels[i].BtnStopHight))))
                     {
-                        graphics.DrawArc(new Pen(Color.DarkGreen, 20f), ((Nozzels[i].BtnStopX + Nozzels[i].BtnStopWidth) + 13), (Nozzels[i].BtnStopY + 5), 0x13, 0x13, 0, 360);
+                        using (Pen pen = new Pen(Color.DarkGreen, 20f)) graphics.DrawArc(pen, ((Nozzels[i].BtnStopX + Nozzels[i].BtnStopWidth) + 13), (Nozzels[i].BtnStopY + 5), 0x13, 0x13, 0, 360);
                         Nozzels[i].Enabled = !Nozzels[i].Enabled;
                     }
                     PBCurve.Refresh();
                 }
+                graphics.Dispose();
                 // Asks the next redraw to paint every nozzle, including the ones changed above.
                 ShowAll = true;
             }
@@ -580,10 +581,9 @@ namespace ValneVik
 
         private void BtnStart1_Click(object sender, EventArgs e)
         {
-            // Simulates a digital input bit for nozzle start: 2, 4 and 8 are used for nozzles 2 to
-            // 4. The first button uses 15, not 1. With no tester data coming in, the command keys
-            // are processed twice by hand.
-            VDigitalInput1 = 15;
+            // Simulates a digital input bit for nozzle start: 1, 2, 4 and 8 are used for nozzles 1
+            // to 4. With no tester data coming in, the command keys are processed twice by hand.
+            VDigitalInput1 = 1;
             if (sbMessages.Text.Contains("No data received"))
             {
                 ProcessCmdKeys();

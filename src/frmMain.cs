@@ -218,11 +218,10 @@ namespace ValneVik
                     ReportHeader += "\t>      نتیجه    <" + "\t" + "نشتی مجازتنظیمی" + "    " + "\r\n";
                     File.AppendAllText(ReportFileName, ReportHeader, System.Text.Encoding.Default);
                     #region PLT.pdb file
-                    // File.Copy throws if PLTT.pdb already exists. That exception skips the rest
-                    // of the load through the outer catch.
+                    // A PLTT.pdb left over from an earlier start is overwritten.
                     if (File.Exists(Application.StartupPath + @"\PLT.pdb"))
                     {
-                        File.Copy((Application.StartupPath + @"\PLT.pdb"), (Application.StartupPath + @"\PLTT.pdb"));
+                        File.Copy((Application.StartupPath + @"\PLT.pdb"), (Application.StartupPath + @"\PLTT.pdb"), true);
                         File.Delete(Application.StartupPath + @"\PLT.pdb");
                     }
                     #endregion

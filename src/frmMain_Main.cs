@@ -497,8 +497,11 @@ namespace ValneVik
 				Pen PN = new Pen(Brushes.Pink, 4);
 				g.FillRectangle(Brushes.LightGray, Pointer, LeftYCoord, LeftWidth, LeftHight);
 				Curve("LeakSamples", Nozzels[n].LastDetectionSamples, 0, 3, Nozzels[n].MinValueDetectedSample, 1, PBCurve, PN, Pointer + 1, LeftYCoord + 2, LeftWidth - 2, LeftHight - 2);
+				PN.Dispose();
 				PN = new Pen(Brushes.Lime, 1);
 				Curve("CalculatedSamples", Nozzels[n].CalculatedSamples, 0, 3, Nozzels[n].MinValueDetectedSample, 1, PBCurve, PN, Pointer + 1, LeftYCoord + 2, LeftWidth - 2, LeftHight - 2);
+				PN.Dispose();
+				g.Dispose();
 			}
 
 			catch (Exception telll)
@@ -611,6 +614,7 @@ namespace ValneVik
 				{
 					string HaaL = excc.Message;
 				}
+				g.Dispose();
 			}
 
 			catch (Exception exct)

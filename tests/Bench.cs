@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -53,6 +55,25 @@ namespace ValneVik.Tests
         }
 
         public static void Press(Control control, char key) => Call(control, "OnKeyPress", new KeyPressEventArgs(key));
+
+        /// <summary>Runs the action, closes each message box it shows and returns their texts.</summary>
+        public static List<string> Dialogs(Action action)
+        {
+            var shown = new List<string>();
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    shown.Add(box.Text);
+                    box.Close();
+                }
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Dispose(); }
+            return shown;
+        }
 
         public void Dispose()
         {

@@ -129,6 +129,7 @@ namespace ValneVik.Tests
             {
                 frmMain.BtnHigh.PerformClick();
                 frmMain.IsLinkedTests = true;
+                frmMain.ManufacturePass = "0\t1";
                 frmMain.SaveSetting();
                 saved = File.ReadAllLines(Path.Combine(Bench.Dir, "config.ini"));
                 Assert.Contains("HighTestSelect=True", saved);
@@ -138,6 +139,7 @@ namespace ValneVik.Tests
             using (new Bench(shippedConfig: false))
             {
                 Assert.True(frmMain.IsLinkedTests);
+                Assert.Equal("0\t1", frmMain.ManufacturePass);
                 Assert.Equal(frmMain.ActiveTestColor, frmMain.BtnHigh.BackColor);
                 Assert.NotEqual(frmMain.ActiveTestColor, frmMain.BtnVac.BackColor);
                 frmMain.SaveSetting();

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Xunit;
 
 namespace ValneVik.Tests
@@ -39,6 +40,13 @@ namespace ValneVik.Tests
                 var park = frmMain.MarkerQueue.Single();
                 Assert.Equal("-1", park.MarkerNozzelNo);
                 Assert.Equal("            .", park.MarkerString);
+
+                // A frame of another type is stepped over; the type 0 frame after it writes the marker's RAM.
+                marker.Write("\x06\x01\x00\x31\x05" + "\x06\x00\x00\x31\x07");
+                var reader = new Thread(frmMain.RS232Incom) { IsBackground = true };
+                reader.Start();
+                Assert.True(reader.Join(5000));
+                Assert.Equal(7, frmMain.Marker_RAM[0x31]);
             }
         }
 

@@ -17,8 +17,17 @@ namespace ValneVik.Tests
         public void Start_LoadsConfigAndWritesTodaysReportHeaderOnce()
         {
             if (Directory.Exists(Path.Combine(Bench.Dir, "Leak Report"))) Directory.Delete(Path.Combine(Bench.Dir, "Leak Report"), true);
-            using (new Bench())
+            // A new day's start moves PLT.pdb over a PLTT.pdb left from an earlier one.
+            File.WriteAllText(Path.Combine(Bench.Dir, "PLT.pdb"), "");
+            File.WriteAllText(Path.Combine(Bench.Dir, "PLTT.pdb"), "");
+            Bench first = null;
+            var dialogs = Bench.Dialogs(() => first = new Bench());
+            File.Delete(Path.Combine(Bench.Dir, "PLT.pdb"));
+            File.Delete(Path.Combine(Bench.Dir, "PLTT.pdb"));
+            using (first)
             {
+                Assert.Empty(dialogs);
+                Assert.Equal(16, frmMain.PLC9899.Count);
                 Assert.Equal(2, frmMain.NozzelsQty);
                 Assert.Equal(4000m, frmMain.LowLimit);
                 Assert.Equal(55000m, frmMain.HighTopLimit);
@@ -108,6 +117,18 @@ namespace ValneVik.Tests
                 frmMain.PLC_RAM[97] = 0x01;
                 frmMain.ProcessCmdKeys();
                 Assert.True(n[0].BtnStartClicked && n[1].BtnStartClicked);
+            }
+        }
+
+        [Fact]
+        public void Tick_GoesOnWhileTheFailCountBoxIsEmpty()
+        {
+            using (var bench = new Bench())
+            {
+                frmMain.txtFail.Text = "";
+                Assert.Empty(Bench.Dialogs(() => Bench.Call(bench.Main, "MainTimer_Tick", null, EventArgs.Empty)));
+                frmMain.MainTimer.Enabled = false;
+                Assert.False(frmMain.timerflag);
             }
         }
 

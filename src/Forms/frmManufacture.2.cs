@@ -391,45 +391,41 @@ public partial class frmManufacture : Form
 
     /// <summary>
     /// Works out the slope and offset of each sensor from its two calibration points. A sensor is
-    /// skipped when any of its four fields is empty. A number that fails to parse is caught, logged
-    /// and shown in a message box.
+    /// skipped when any of its four fields is empty or its two A2D readings are equal. A number
+    /// that fails to parse is caught, logged and shown in a message box.
     /// </summary>
     public static void CalculateCofOff()
     {
         try
         {
-            if (TxtVacPressure2.Text != "" && TxtVacPressure1.Text != "" && TxtVacATD1.Text != "" && TxtVacATD2.Text != "")
+            if (TxtVacPressure2.Text != "" && TxtVacPressure1.Text != "" && TxtVacATD1.Text != "" && TxtVacATD2.Text != "" && (double.Parse(TxtVacATD2.Text) - double.Parse(TxtVacATD1.Text)) != 0.0)
             {
-                // Slope is (P2 - P1) / (A2D2 - A2D1), cut to 7 characters after padding with
-                // zeros. For example, points (100, 20.0) and (900, 100.0) give 80 / 800 = 0.1,
-                // which becomes "0.10000". The padding means a short result never makes Substring
-                // throw.
-                txtSensorCofV.Text = (((double.Parse(TxtVacPressure2.Text) - double.Parse(TxtVacPressure1.Text)) / (double.Parse(TxtVacATD2.Text) - double.Parse(TxtVacATD1.Text))).ToString() + "000000000000").Substring(0, 7);
+                // Slope is (P2 - P1) / (A2D2 - A2D1), written with at least one decimal and cut to
+                // 7 characters after padding with zeros. For example, points (100, 20.0) and (900,
+                // 100.0) give 80 / 800 = 0.1, which becomes "0.10000", and a slope of 2 becomes
+                // "2.00000". The padding means a short result never makes Substring throw.
+                txtSensorCofV.Text = (((double.Parse(TxtVacPressure2.Text) - double.Parse(TxtVacPressure1.Text)) / (double.Parse(TxtVacATD2.Text) - double.Parse(TxtVacATD1.Text))).ToString("0.0##############") + "000000000000").Substring(0, 7);
                 // The offset is P1 - slope * A2D1, and it uses the truncated slope read back from
                 // the text box, so it matches the slope that is shown. For example, 20.0 - 0.10000
-                // * 100 gives 10, shown as "100000000000". Because of the padding, a whole-number
-                // offset picks up extra digits.
-                txtSensorOffV.Text = ((double.Parse(TxtVacPressure1.Text) - double.Parse(txtSensorCofV.Text) * double.Parse(TxtVacATD1.Text)).ToString() + "000000000000").Substring(0, 12);
+                // * 100 gives 10, shown as "10.000000000".
+                txtSensorOffV.Text = ((double.Parse(TxtVacPressure1.Text) - double.Parse(txtSensorCofV.Text) * double.Parse(TxtVacATD1.Text)).ToString("0.0##############") + "000000000000").Substring(0, 12);
             }
-            if (TxtLowPressure2.Text != "" && TxtLowPressure1.Text != "" && TxtLowATD1.Text != "" && TxtLowATD2.Text != "")
+            if (TxtLowPressure2.Text != "" && TxtLowPressure1.Text != "" && TxtLowATD1.Text != "" && TxtLowATD2.Text != "" && (double.Parse(TxtLowATD2.Text) - double.Parse(TxtLowATD1.Text)) != 0.0)
             {
-                txtSensorCofL.Text = (((double.Parse(TxtLowPressure2.Text) - double.Parse(TxtLowPressure1.Text)) / (double.Parse(TxtLowATD2.Text) - double.Parse(TxtLowATD1.Text))).ToString() + "000000000000").Substring(0, 7);
-                txtSensorOffL.Text = ((double.Parse(TxtLowPressure1.Text) - double.Parse(txtSensorCofL.Text) * double.Parse(TxtLowATD1.Text)).ToString() + "000000000000").Substring(0, 12);
+                txtSensorCofL.Text = (((double.Parse(TxtLowPressure2.Text) - double.Parse(TxtLowPressure1.Text)) / (double.Parse(TxtLowATD2.Text) - double.Parse(TxtLowATD1.Text))).ToString("0.0##############") + "000000000000").Substring(0, 7);
+                txtSensorOffL.Text = ((double.Parse(TxtLowPressure1.Text) - double.Parse(txtSensorCofL.Text) * double.Parse(TxtLowATD1.Text)).ToString("0.0##############") + "000000000000").Substring(0, 12);
             }
-            if (TxtHighPressure2.Text != "" && TxtHighPressure1.Text != "" && TxtHighATD1.Text != "" && TxtHighATD2.Text != "")
+            if (TxtHighPressure2.Text != "" && TxtHighPressure1.Text != "" && TxtHighATD1.Text != "" && TxtHighATD2.Text != "" && (double.Parse(TxtHighATD2.Text) - double.Parse(TxtHighATD1.Text)) != 0.0)
             {
-                txtSensorCofH.Text = (((double.Parse(TxtHighPressure2.Text) - double.Parse(TxtHighPressure1.Text)) / (double.Parse(TxtHighATD2.Text) - double.Parse(TxtHighATD1.Text))).ToString() + "000000000000").Substring(0, 7);
-                txtSensorOffH.Text = ((double.Parse(TxtHighPressure1.Text) - double.Parse(txtSensorCofH.Text) * double.Parse(TxtHighATD1.Text)).ToString() + "000000000000").Substring(0, 12);
+                txtSensorCofH.Text = (((double.Parse(TxtHighPressure2.Text) - double.Parse(TxtHighPressure1.Text)) / (double.Parse(TxtHighATD2.Text) - double.Parse(TxtHighATD1.Text))).ToString("0.0##############") + "000000000000").Substring(0, 7);
+                txtSensorOffH.Text = ((double.Parse(TxtHighPressure1.Text) - double.Parse(txtSensorCofH.Text) * double.Parse(TxtHighATD1.Text)).ToString("0.0##############") + "000000000000").Substring(0, 12);
             }
-            // Only the DP pair checks for equal A2D readings. For the other sensors, a double
-            // division by zero gives Infinity or NaN instead of throwing, and that text is what
-            // gets truncated into the box.
             if (TxtDpPressure2.Text != "" && TxtDpPressure1.Text != "" && TxtDpATD1.Text != "" && TxtDpATD2.Text != "" && (double.Parse(TxtDpATD2.Text) - double.Parse(TxtDpATD1.Text)) != 0.0)
             {
-                txtDPCof.Text = (((double.Parse(TxtDpPressure2.Text) - double.Parse(TxtDpPressure1.Text)) / (double.Parse(TxtDpATD2.Text) - double.Parse(TxtDpATD1.Text))).ToString() + "000000000000").Substring(0, 7);
+                txtDPCof.Text = (((double.Parse(TxtDpPressure2.Text) - double.Parse(TxtDpPressure1.Text)) / (double.Parse(TxtDpATD2.Text) - double.Parse(TxtDpATD1.Text))).ToString("0.0##############") + "000000000000").Substring(0, 7);
                 // The DP offset is cut to 9 characters, while the other sensors' offsets are cut
                 // to 12.
-                txtDPOff.Text = ((double.Parse(TxtDpPressure1.Text) - double.Parse(txtDPCof.Text) * double.Parse(TxtDpATD1.Text)).ToString() + "000000000000").Substring(0, 9);
+                txtDPOff.Text = ((double.Parse(TxtDpPressure1.Text) - double.Parse(txtDPCof.Text) * double.Parse(TxtDpATD1.Text)).ToString("0.0##############") + "000000000000").Substring(0, 9);
             }
         }
         catch (Exception ex)

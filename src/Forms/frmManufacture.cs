@@ -295,7 +295,7 @@ namespace ValneVik.Forms
         /// <summary>
         /// Applies settings. The calibration of the shown nozzle is stored first, then the limits
         /// and ports. Any parse failure stops the apply partway, leaving the values applied so far
-        /// in place and btnClose disabled.
+        /// in place; the ports are opened again and btnClose enabled.
         /// </summary>
         private void btnApply_Click(object sender, EventArgs e)
         {
@@ -379,6 +379,9 @@ namespace ValneVik.Forms
                                 +"\r\n\r\n"
                                 + f.Message,
                                 ".__________.dEBUG NOTE 51 .__________.");
+                if (!frmMain.RS232.IsOpen) frmMain.SetRS232();
+                if (!frmMain.RS232Marker.IsOpen) frmMain.SetRS232Marker();
+                btnClose.Enabled = true;
             }
         }
 
@@ -712,14 +715,13 @@ namespace ValneVik.Forms
         /// <summary>
         /// With Ctrl held, the DP coefficient is recomputed as (DP reading − offset) / current
         /// coefficient. Example: a reading of 110, offset 10 and coefficient 2 give 50. A
-        /// coefficient of 0 gives Infinity or NaN, since double division does not throw.
+        /// coefficient of 0 gives Infinity or NaN, since double division does not throw. While a
+        /// field is empty or not a number, the coefficient is left as it is.
         /// </summary>
         private void txtRDPCof_Click(object sender, EventArgs e)
         {
-            if (CTRL)
-                txtDPCof.Text = ((double.Parse(TxtDP.Text) -
-                    double.Parse(txtDPOff.Text)) /
-                    double.Parse(txtDPCof.Text)).ToString();
+            if (CTRL && double.TryParse(TxtDP.Text, out double DP) && double.TryParse(txtDPOff.Text, out double DPOff) && double.TryParse(txtDPCof.Text, out double DPCof))
+                txtDPCof.Text = ((DP - DPOff) / DPCof).ToString();
             CTRL = false;
         }
 
@@ -753,14 +755,12 @@ namespace ValneVik.Forms
 
         private void V3_Click(object sender, EventArgs e)
         {
-            // V3 is toggled. It clears V1 and V2 only when the selected factory text contains
+            // V3 is toggled. It clears V1 and V2 only when the chosen factory's text contains
             // "Mellalin", so elsewhere V3 may run alongside them.
             frmMain.Relays ^= 
                 frmMain.Nozzels[(int) NUDNozzel.Value - 1].V3;
 
-            // SelectedText is the highlighted part of the combo's edit box, not the chosen item,
-            // so this test depends on what text is selected at the moment of the click.
-            if (CMBFactory.SelectedText.Contains("Mellalin"))
+            if (CMBFactory.Text.Contains("Mellalin"))
             frmMain.Relays &= 
                 0xffff ^ (frmMain.Nozzels[(int) NUDNozzel.Value - 1].V1 |
                 frmMain.Nozzels[(int) NUDNozzel.Value - 1].V2);
