@@ -48,9 +48,9 @@ namespace ValneVik
                 string FailReason = "ایست از کاربر" + Environment.NewLine + "User cancel.";
                 if (!Nozzels[n].StepTimer.Contains("Total"))
                 {
-                    // Elapsed time in tenths of a second, e.g. 12.34 s rounds to 12.3 and is
-                    // stored as "123".
-                    Nozzels[n].StepTimer = (Math.Round((DateTime.Now - Nozzels[n].StartTime).TotalSeconds, 1) * 10).ToString();
+                    // Elapsed time in seconds, as the panel shows StepTimer, e.g. 12.34 s rounds to
+                    // 12.3 and is stored as "12.3".
+                    Nozzels[n].StepTimer = Math.Round((DateTime.Now - Nozzels[n].StartTime).TotalSeconds, 1).ToString();
                 }
                 // Later checks overwrite earlier ones, so the last matching condition wins; the No
                 // Clamp status check takes precedence over every FinalReport match.

@@ -95,8 +95,10 @@ namespace ValneVik.Tests
                 StartNozzle(bench, 0);
                 frmMain.GotoNextStep(0);
                 frmMain.GotoNextStep(0);
+                nozzle.StartTime = DateTime.Now.AddSeconds(-5);
                 frmMain.NozzelsStop_Click(0);
                 Assert.False(nozzle.Starts);
+                Assert.Equal("5", nozzle.StepTimer);
                 Assert.Equal("User cancel", nozzle.FinalReport);
                 Assert.StartsWith("User cancel", nozzle.OperationStatus);
                 Assert.Equal(nozzle.V4, nozzle.Relays);
