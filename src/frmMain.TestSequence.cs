@@ -100,7 +100,7 @@ namespace ValneVik
 					if (!Nozzels[n].DontCheckDuplication)
 					{
 						bool PreviousDetectedCharges = false;
-						for (int i = 0, loopTo = NozzelsQty - 1; i <= loopTo; i++)
+						for (int i = 0; i < NozzelsQty; i++)
 						{
 							DC1 |= Nozzels[i].DontCheckDuplication;
 							if (i != n)
@@ -415,7 +415,7 @@ namespace ValneVik
 				Nozzels[n].MinValueDetectedSample = decimal.MaxValue;
 				T_ave = (decimal)(n_piece / 2 + 1);
 
-				for (int k = 0, loopTo = n_piece - 1; k <= loopTo; k++)
+				for (int k = 0; k < n_piece; k++)
 				{
 					Nozzels[n].LastDetectionSamples[k] = Nozzels[n].DetectionSamples.Dequeue();
 					// n_Wrong counts consecutive falling samples and resets on any sample that
@@ -460,7 +460,7 @@ namespace ValneVik
 				VacuumStatusPanel.Text = n_piece.ToString();
 				// Only the first 1000 samples are written to the log text.
 				if (n_piece > 1000) n_piece = 1000;
-				for (int k = 0, loopTo1 = n_piece - 1; k <= loopTo1; k++)
+				for (int k = 0; k < n_piece; k++)
 				{
 					string strAdd = "            " + Nozzels[n].LastDetectionSamples[k].ToString() + ".0000";
 					Whole = Whole + k.ToString() + "\t";
@@ -591,7 +591,7 @@ namespace ValneVik
 				Graphics g = Graphics.FromImage(PB.Image);
 				PointF[] InfoArr = new PointF[CurveArray.Length];
 
-				for (int i = 0, loopTo = CurveArray.Length - 1; i <= loopTo; i++)
+				for (int i = 0; i < CurveArray.Length; i++)
 				{
 					// The pointer wraps to 0, so a ring buffer can be drawn starting at its oldest
 					// entry.
@@ -661,7 +661,7 @@ namespace ValneVik
 				bool KeyStrt = false;
 				bool Clicked = false;
 				bool Clicked1 = false;
-				for (int n = 0, loopTo = NozzelsQty - 1; n <= loopTo; n++)
+				for (int n = 0; n < NozzelsQty; n++)
 				{
 					// Two PLC input bytes form a 16-bit word, and the virtual inputs are ORed in
 					// so software keys act like physical ones.
@@ -727,7 +727,7 @@ namespace ValneVik
 				VDigitalInput2 = 0;
 				// When tests are linked, a start or stop on any nozzle is applied to every enabled
 				// nozzle.
-				for (int n = 0, loopTo1 = NozzelsQty - 1; n <= loopTo1 && IsLinkedTests; n++)
+				for (int n = 0; n < NozzelsQty && IsLinkedTests; n++)
 				{
 					Nozzels[n].BtnStartClicked = Nozzels[n].BtnStartClicked | (Nozzels[n].Enabled & Clicked);
 					Nozzels[n].BtnStopClicked = Nozzels[n].BtnStopClicked | (Nozzels[n].Enabled & Clicked1);
@@ -774,7 +774,7 @@ namespace ValneVik
 				string StrngRlys = RelaysStatus;
 				// Each digit 1–9 adds that nozzle's relay mask. Other characters are ignored, so
 				// an empty string yields 0.
-				for (int i = 0, loopTo = StrngRlys.Length - 1; i <= loopTo; i++)
+				for (int i = 0; i < StrngRlys.Length; i++)
 				{
 					char rlychr = StrngRlys[i];
 					switch (rlychr.ToString().ToUpper() ?? "")
