@@ -132,9 +132,9 @@ namespace ValneVik
         {
             try
             {
-                // 0x11 is the key code for Ctrl. Releasing it removes every dot from the button
+                // Releasing Ctrl removes every dot from the button
                 // text, not just the trailing one.
-                if (e.KeyValue == 0x11)
+                if (e.KeyCode == Keys.ControlKey)
                 {
                     CTRL = false;
                     BtnOSK.Text = BtnOSK.Text.Replace(".", "");
@@ -416,7 +416,7 @@ namespace ValneVik
                 // so a 6 inside a frame header does not restart the count.
                 if (escapeCount < 1)
                 {
-                    if (value == 6)
+                    if (value == Header_char)
                     {
                         escapeCount = 5;
                     }

@@ -359,9 +359,9 @@ namespace ValneVik
         public static string SHandshakeMarker = "";
 
         /// <summary>
-        /// byte.Parse("13") is the carriage-return code, used to split incoming packets.
+        /// The carriage-return code, used to split incoming packets.
         /// </summary>
-        public static byte Seperator = byte.Parse("13");
+        public static byte Seperator = Return_char;
 
         //---------------------------communinication-flags------------
         public static string ThisUnitID = "03";

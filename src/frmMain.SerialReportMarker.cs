@@ -73,7 +73,7 @@ namespace ValneVik
                     // Finds the first 0x06 in the accumulated marker bytes. Each reply is read
                     // from there as a 5-byte frame: 0x06, a type, an address high byte, an address
                     // low byte and a value.
-                    i = Array.FindIndex(SerialByteInputs, (bt => bt == 0x06));
+                    i = Array.FindIndex(SerialByteInputs, (bt => bt == Header_char));
                 }
                 // The loop runs only while more than four bytes follow the 0x06. A partial frame
                 // stays in SerialByteInputs until more bytes arrive. Without new marker bytes i
@@ -124,7 +124,7 @@ namespace ValneVik
                             i++;
                             break;
                     }
-                    i = Array.FindIndex(SerialByteInputs, i, (bt => bt == 0x06));
+                    i = Array.FindIndex(SerialByteInputs, i, (bt => bt == Header_char));
                 }
             }
             catch (Exception strAl)
@@ -359,7 +359,7 @@ namespace ValneVik
         {
             try
             {
-                if ((byte)e.KeyChar == 13)
+                if ((byte)e.KeyChar == Return_char)
                 {
                     bool[] EnbSrt = new bool[Nozzels.Length];
                     bool BarcodeDone = false;
@@ -399,21 +399,21 @@ namespace ValneVik
         }
         private void txtSuccess_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if ((byte)e.KeyChar == 13)
+            if ((byte)e.KeyChar == Return_char)
             {
                 SaveSetting();
             }
         }
         private void txtFail_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if ((byte)e.KeyChar == 13)
+            if ((byte)e.KeyChar == Return_char)
             {
                 SaveSetting();
             }
         }
         private void txtPartNo_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if ((byte)e.KeyChar == 13)
+            if ((byte)e.KeyChar == Return_char)
             {
                 SaveSetting();
             }
@@ -749,7 +749,7 @@ namespace ValneVik
                         vlY = (int)(MarkerPixelsY * new decimal(4) / new decimal(5));
                     SendToMarker.Enqueue(6 + "" + 0 + "" + 0 + "" + 36 + "" + 1 + "" + 13);
                     snd = 0;
-                    dd[snd] = 6;
+                    dd[snd] = Header_char;
                     snd++;
                     dd[snd] = 0;
                     snd++;
@@ -759,10 +759,10 @@ namespace ValneVik
                     snd++;
                     dd[snd] = (byte)SerNoSpeed;
                     snd++;
-                    dd[snd] = 13;
+                    dd[snd] = Return_char;
                     snd++;
                     //___________________________
-                    dd[snd] = 6;
+                    dd[snd] = Header_char;
                     snd++;
                     dd[snd] = 0;
                     snd++;
@@ -773,10 +773,10 @@ namespace ValneVik
                     dd[snd] = (byte)("" + (n + 1))[0];
                     snt = "" + (char)dd[snd];
                     snd++;
-                    dd[snd] = 13;
+                    dd[snd] = Return_char;
                     snd++;
                     //___________________________
-                    dd[snd] = 6;
+                    dd[snd] = Header_char;
                     snd++;
                     dd[snd] = 161;
                     snd++;
@@ -788,10 +788,10 @@ namespace ValneVik
                     // 65535 lose their high bits.
                     dd[snd] = (byte)(vlY & 0xff);
                     snd++;
-                    dd[snd] = 13;
+                    dd[snd] = Return_char;
                     snd++;
                     //___________________________
-                    dd[snd] = 6;
+                    dd[snd] = Header_char;
                     snd++;
                     dd[snd] = 161;
                     snd++;
@@ -801,7 +801,7 @@ namespace ValneVik
                     snd++;
                     dd[snd] = (byte)((vlY & 0xff00) / 0x100);
                     snd++;
-                    dd[snd] = 13;
+                    dd[snd] = Return_char;
                     snd++;
                     if (n >= 0)
                         vlY = (int)(Nozzels[n].MarkLocationX * MarkerPixelsX / MarkerExtentX);
@@ -829,7 +829,7 @@ namespace ValneVik
                         }
 
                     //___________________________
-                    dd[snd] = 6;
+                    dd[snd] = Header_char;
                     snd++;
                     dd[snd] = 161;
                     snd++;
@@ -839,10 +839,10 @@ namespace ValneVik
                     snd++;
                     dd[snd] = (byte)(vlY & 0xff);
                     snd++;
-                    dd[snd] = 13;
+                    dd[snd] = Return_char;
                     snd++;
                     //___________________________
-                    dd[snd] = 6;
+                    dd[snd] = Header_char;
                     snd++;
                     dd[snd] = 161;
                     snd++;
@@ -852,7 +852,7 @@ namespace ValneVik
                     snd++;
                     dd[snd] = (byte)((vlY & 0xff00) / 0x100);
                     snd++;
-                    dd[snd] = 13;
+                    dd[snd] = Return_char;
                     snd++;
                 }
                 //---------------------------
@@ -863,7 +863,7 @@ namespace ValneVik
                     dd[snd] = c;
                     snd++;
                 }
-                dd[snd] = 13; // Add End of Line (="\r")
+                dd[snd] = Return_char; // Add End of Line (="\r")
                 snd++;
                 for (int i = 0; i < snd; i++)
                 {

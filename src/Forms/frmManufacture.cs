@@ -701,11 +701,11 @@ namespace ValneVik.Forms
             if(e.Control) CTRL = false;
         }
         /// <summary>
-        /// Key value 17 is Ctrl. Releasing it ends capture mode and puts the Apply caption back.
+        /// Releasing Ctrl ends capture mode and puts the Apply caption back.
         /// </summary>
         private void frmManufacture_KeyUp(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue == 17)
+            if (e.KeyCode == Keys.ControlKey)
             {
                 CTRL = false;
                 btnApply.Text = "Apply";
