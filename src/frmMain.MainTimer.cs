@@ -284,7 +284,7 @@ namespace ValneVik
                                 if (((ManufactureLoaded && frmManufacture.CBAutoOffset.Checked && Relays == 0)) || (!ManufactureLoaded && (!Nozzels[n].Starts) && Nozzels[n].AutoOffsetFlag)) Nozzels[n].AutoOffset = Math.Round((3 * Nozzels[n].AbsAverage + 7 * Nozzels[n].AbsPreAverage) / 10M);
                                 /////////////////////////////////////////////// Burst logic
 
-                                if ((Math.Abs(Nozzels[n].DpPreAverage) > (decimal)Burst) && Nozzels[n].SequenceText.Contains("Detect") && (!Nozzels[n].FinalReport.Contains("Too high leakage")) && Nozzels[n].Starts)
+                                if ((Math.Abs(Nozzels[n].DpPreAverage) > Burst) && Nozzels[n].SequenceText.Contains("Detect") && (!Nozzels[n].FinalReport.Contains("Too high leakage")) && Nozzels[n].Starts)
                                 {
                                     Nozzels[n].isDetecting = false;
                                     Nozzels[n].FinalReport = "Oops, DP saturated!\r\nحسگر فشار در ماکزیمم";

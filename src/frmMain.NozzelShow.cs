@@ -55,7 +55,7 @@ namespace ValneVik
 					gr.FillRectangle(brsh, (float)(int)(gr.VisibleClipBounds.Width / NozzelsQty) * (NozzelsQty - d - 1), rt.Y , (int)(gr.VisibleClipBounds.Width / NozzelsQty), (rt.Y + rt.Height + 10f));
 
 				// Slow Gauge          
-				gr.FillRectangle(AnlgBakColor.Brush, rt.X + 2f, rt.Y + rt.Height - (float)(Nozzels[n].AbsAverage / CurveCoff / AnlgScaleDivision) * rt.Height - -rt.Height * (float)(AnlgMinValue / AnlgScaleDivision), rt.Width - 2f, (float)(Nozzels[n].AbsAverage / CurveCoff / AnlgScaleDivision) * rt.Height + -rt.Height * (float)(AnlgMinValue / AnlgScaleDivision));
+				gr.FillRectangle(AnlgBakColor.Brush, rt.X + 2f, rt.Y + rt.Height - (float)(Nozzels[n].AbsAverage / CurveCoff / AnlgScaleDivision) * rt.Height + rt.Height * (float)(AnlgMinValue / AnlgScaleDivision), rt.Width - 2f, (float)(Nozzels[n].AbsAverage / CurveCoff / AnlgScaleDivision) * rt.Height + -rt.Height * (float)(AnlgMinValue / AnlgScaleDivision));
 				// The loop uses <= so that the top major tick and its label are drawn too. Minor
 				// ticks are skipped on that last pass because they would extend above the gauge.
 				for (int ixm = 0; ixm <= AnlgScaleDivision; ixm++)
@@ -99,14 +99,14 @@ namespace ValneVik
 					// needs at least 2 samples: with one sample the divisor is 0 and x becomes
 					// NaN, and DrawLines needs two points anyway.
 					PolyLine1[m].X = m / (Nozzels[n].AbsSamples.Length - 1f) * rt.Width + rt.X;
-					PolyLine1[m].Y = rt.Y + (rt.Height - rt.Height * (float)(Nozzels[n].AbsSamples[j] / CurveCoff / AnlgScaleDivision)) - -rt.Height * (float)(AnlgMinValue / AnlgScaleDivision);
+					PolyLine1[m].Y = rt.Y + (rt.Height - rt.Height * (float)(Nozzels[n].AbsSamples[j] / CurveCoff / AnlgScaleDivision)) + rt.Height * (float)(AnlgMinValue / AnlgScaleDivision);
 
 					if (Nozzels[n].ACShow)
 					{
 						PolyLine2[m].X = (float)m / (Nozzels[n].AbsSamples.Length - 1) * rt.Width + rt.X;
 						// The AC trace draws the deviation from AbsPreAverage magnified 200 times,
 						// so small ripples stay visible on the same scale.
-						PolyLine2[m].Y = rt.Y + (rt.Height - rt.Height * (float)((Nozzels[n].AbsSamples[j] - Nozzels[n].AbsPreAverage) * 200 / CurveCoff / AnlgScaleDivision)) - -rt.Height * (float)(AnlgMinValue / AnlgScaleDivision);
+						PolyLine2[m].Y = rt.Y + (rt.Height - rt.Height * (float)((Nozzels[n].AbsSamples[j] - Nozzels[n].AbsPreAverage) * 200 / CurveCoff / AnlgScaleDivision)) + rt.Height * (float)(AnlgMinValue / AnlgScaleDivision);
 					}
 
 					j++;
@@ -136,9 +136,9 @@ namespace ValneVik
 						// Both curves are shifted by MinValueDetectedSample and divided by a fixed
 						// 10 instead of CurveCoff. This lets them share the gauge frame at their
 						// own scale.
-						PolyLine1[m].Y = rt.Y + (rt.Height - rt.Height * (float)((Nozzels[n].LastDetectionSamples[m] - Nozzels[n].MinValueDetectedSample) / 10 / AnlgScaleDivision)) - -rt.Height * (float)(AnlgMinValue / AnlgScaleDivision);
+						PolyLine1[m].Y = rt.Y + (rt.Height - rt.Height * (float)((Nozzels[n].LastDetectionSamples[m] - Nozzels[n].MinValueDetectedSample) / 10 / AnlgScaleDivision)) + rt.Height * (float)(AnlgMinValue / AnlgScaleDivision);
 						PolyLine2[m].X = (float)m / (Nozzels[n].CalculatedSamples.Length - 1) * rt.Width + rt.X;
-						PolyLine2[m].Y = rt.Y + (rt.Height - rt.Height * (float)((Nozzels[n].CalculatedSamples[m] - Nozzels[n].MinValueDetectedSample) / 10 / AnlgScaleDivision)) - -rt.Height * (float)(AnlgMinValue / AnlgScaleDivision);
+						PolyLine2[m].Y = rt.Y + (rt.Height - rt.Height * (float)((Nozzels[n].CalculatedSamples[m] - Nozzels[n].MinValueDetectedSample) / 10 / AnlgScaleDivision)) + rt.Height * (float)(AnlgMinValue / AnlgScaleDivision);
 
 					}
 					pen.Color = Color.LimeGreen;
@@ -168,7 +168,7 @@ namespace ValneVik
 						// Each DP sample is offset by DpPreAverage multiplied by (numericUpDown1 -
 						// 1). With the control set to 1 the raw samples are plotted; with 2 one
 						// pre-average is subtracted.
-						PolyLine1[m].Y = rt.Y + (rt.Height - rt.Height * (float)((Nozzels[n].DpSamples[j] - Nozzels[n].DpPreAverage * (numericUpDown1.Value - 1m)) / AnlgScaleDivision)) - -rt.Height * (float)(AnlgMinValue / AnlgScaleDivision);
+						PolyLine1[m].Y = rt.Y + (rt.Height - rt.Height * (float)((Nozzels[n].DpSamples[j] - Nozzels[n].DpPreAverage * (numericUpDown1.Value - 1m)) / AnlgScaleDivision)) + rt.Height * (float)(AnlgMinValue / AnlgScaleDivision);
 						j++;
 					}
 
@@ -225,7 +225,7 @@ namespace ValneVik
 					string cl1;
 					// Values at or above Burst are shown as the "unbounded" text instead of a
 					// number.
-					if (Nozzels[n].VacLeak < (decimal)Burst)
+					if (Nozzels[n].VacLeak < Burst)
 						cl1 = Nozzels[n].VacLeak.ToString();
 					else
 						cl1 = "بی\u200Cحد";
@@ -256,7 +256,7 @@ namespace ValneVik
 					if (Nozzels[n].LowResult.Contains("Good")) p = Brushes.Green;
 					if (Nozzels[n].LowResult.Contains("Reject") || Nozzels[n].LowResult.Contains("Oops")) p = Brushes.Red;
 					gr.DrawString("Leak =" + "\r\n" + "Low" + "\r\n" + "نشت کم\u200Cفشار", new Font("Arial Narrow", 12f, FontStyle.Italic, GraphicsUnit.Point, 178), p, new PointF(rt.X - 5f, dt));
-					if (Nozzels[n].LowLeak < (decimal)Burst)
+					if (Nozzels[n].LowLeak < Burst)
 						cl1 = Nozzels[n].LowLeak.ToString();
 					else
 						cl1 = "بی\u200Cحد";
@@ -288,7 +288,7 @@ namespace ValneVik
 					if (Nozzels[n].HighResult.Contains("Good")) p = Brushes.Green;
 					if (Nozzels[n].HighResult.Contains("Reject") || Nozzels[n].HighResult.Contains("Oops")) p = Brushes.Red;
 					gr.DrawString("Leak =" + "\r\n" + "High" + "\r\n" + "نشت پرفشار", new Font("Arial Narrow", 12f, FontStyle.Italic, GraphicsUnit.Point, 178), p, new PointF(rt.X - 5f, dt));
-					if (Nozzels[n].HighLeak < (decimal)Burst)
+					if (Nozzels[n].HighLeak < Burst)
 						cl1 = Nozzels[n].HighLeak.ToString();
 					else
 						cl1 = "بی\u200Cحد";
@@ -301,7 +301,7 @@ namespace ValneVik
 					// its sign, while the low and high histories are shown as absolute values.
 					for (int ixm = 0; ixm < 4; ixm++)
 					{
-						if (Math.Abs(Nozzels[n].VacLeakHistory[ixm]) < (decimal)Burst)
+						if (Math.Abs(Nozzels[n].VacLeakHistory[ixm]) < Burst)
 							cl1 = cl1 + Nozzels[n].VacLeakHistory[ixm].ToString() + "\r\n";
 						else
 							cl1 += "بی\u200Cحد" + "\r\n";
@@ -312,7 +312,7 @@ namespace ValneVik
 					
 					for (int ixm = 0; ixm < 4; ixm++)
 					{
-						if (Math.Abs(Nozzels[n].LowLeakHistory[ixm]) < (decimal)Burst)
+						if (Math.Abs(Nozzels[n].LowLeakHistory[ixm]) < Burst)
 							cl1 = cl1 + Math.Abs(Nozzels[n].LowLeakHistory[ixm]).ToString() + "\r\n";
 						else
 							cl1 += "بی\u200Cحد" + "\r\n";
@@ -323,7 +323,7 @@ namespace ValneVik
 					
 					for (int ixm = 0; ixm < 4; ixm++)
 					{
-						if (Math.Abs(Nozzels[n].HighLeakHistory[ixm]) < (decimal)Burst)
+						if (Math.Abs(Nozzels[n].HighLeakHistory[ixm]) < Burst)
 							cl1 = cl1 + Math.Abs(Nozzels[n].HighLeakHistory[ixm]).ToString() + "\r\n";
 						else
 							cl1 += "بی\u200Cحد" + "\r\n";

@@ -746,7 +746,7 @@ namespace ValneVik
                     if (n >= 0)
                         vlY = (int)(Nozzels[n].MarkLocationY * MarkerPixelsY / MarkerExtentY);
                     else
-                        vlY = (int)(MarkerPixelsY * new decimal(4) / new decimal(5));
+                        vlY = (int)(MarkerPixelsY * 4M / 5M);
                     SendToMarker.Enqueue(6 + "" + 0 + "" + 0 + "" + 36 + "" + 1 + "" + 13);
                     snd = 0;
                     dd[snd] = Header_char;
@@ -812,19 +812,19 @@ namespace ValneVik
                                 vlY =
                                     (int)
                                     ((Nozzels[(int)numericUpDown1.Value - 1].MarkLocationX + Nozzels[(int)numericUpDown1.Value].MarkLocationX) /
-                                     new decimal(2) * MarkerPixelsX / MarkerExtentX);
+                                     2M * MarkerPixelsX / MarkerExtentX);
                                 break;
                             case 2:
                                 vlY =
                                     (int)
                                     ((Nozzels[(int)numericUpDown1.Value - 1].MarkLocationX + Nozzels[(int)numericUpDown1.Value].MarkLocationX) /
-                                     new decimal(2) * MarkerPixelsX / MarkerExtentX);
+                                     2M * MarkerPixelsX / MarkerExtentX);
                                 break;
                             case 3:
-                                vlY = (int)((Nozzels[(int)numericUpDown1.Value - 1].MarkLocationX + Nozzels[(int)numericUpDown1.Value - 2].MarkLocationX) / new decimal(2) * MarkerPixelsX / MarkerExtentX);
+                                vlY = (int)((Nozzels[(int)numericUpDown1.Value - 1].MarkLocationX + Nozzels[(int)numericUpDown1.Value - 2].MarkLocationX) / 2M * MarkerPixelsX / MarkerExtentX);
                                 break;
                             case 4:
-                                vlY = (int)((Nozzels[(int)numericUpDown1.Value - 1].MarkLocationX + Nozzels[(int)numericUpDown1.Value - 2].MarkLocationX) / new decimal(2) * MarkerPixelsX / MarkerExtentX);
+                                vlY = (int)((Nozzels[(int)numericUpDown1.Value - 1].MarkLocationX + Nozzels[(int)numericUpDown1.Value - 2].MarkLocationX) / 2M * MarkerPixelsX / MarkerExtentX);
                                 break;
                         }
 

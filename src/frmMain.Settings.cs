@@ -221,9 +221,6 @@ namespace ValneVik
                     {
                         string[] LoadedConfig = WholeConfig;
 
-                        // The first read only sizes an array that the next line replaces. The file
-                        // is read twice.
-                        WholeConfig = new string[File.ReadAllLines(Application.StartupPath + "\\gifnoc.ini", Encoding.Default).Length];
                         WholeConfig = File.ReadAllLines(Application.StartupPath + "\\gifnoc.ini", Encoding.Default);
                         ManufactureName = ReadArgument("CompName", "شرکت مهندسی نمونه");
                         WholeConfig = LoadedConfig;
@@ -243,7 +240,6 @@ namespace ValneVik
                     // previous config.ini before each save, when there is one yet.
                     if ( i == 1 && File.Exists(Application.StartupPath + "\\config.bak") )
                     {
-                        WholeConfig = new string[File.ReadAllLines(Application.StartupPath + "\\config.bak", Encoding.Default).Length];
                         WholeConfig = File.ReadAllLines(Application.StartupPath + "\\config.bak", Encoding.Default);
                         GetLog("------------------Config.bak replaced.");
                     }
@@ -251,7 +247,6 @@ namespace ValneVik
                     // third failure has no further file to try.
                     if ( i == 2 && File.Exists(Application.StartupPath + "\\gifnoc.ini") )
                     {
-                        WholeConfig = new string[File.ReadAllLines(Application.StartupPath + "\\gifnoc.ini", Encoding.Default).Length];
                         WholeConfig = File.ReadAllLines(Application.StartupPath + "\\gifnoc.ini", Encoding.Default);
                         GetLog("------------------gifnoc.ini replaced.");
                     }

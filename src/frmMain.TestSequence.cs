@@ -94,7 +94,6 @@ namespace ValneVik
 
 
 
-					formerr = 20;
 					formerr = 30;
 					bool DC1 = Nozzels[n].DontCheckDuplication;
 					if (!Nozzels[n].DontCheckDuplication)

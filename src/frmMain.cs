@@ -124,19 +124,8 @@ namespace ValneVik
                 #region Hidden Relay Close
                 try
                 {
-                    System.String gp, op;
-                    System.Byte h = 0x2F;
-                    gp = "0000" + h.ToString("X");
-                    gp=gp.Substring(gp.Length-4,4);
-                    op = TransmitterID + ThisUnitID + 'r' + gp + "01";
-                    gp = "01";
-                    op = op + gp;
-                    gp = op + CheckSum(op) + '\r';
-                    op = op + CheckSum(op) + '\r' + '\n';
-                    gp = "b:\\OutRelays.txt";
-                    // Only this fixed frame, ending in CR LF, is put on SendToLeak. It is queued
-                    // here, before SetRS232 opens the tester port, so it waits in the queue until
-                    // the port is open.
+                    // The frame is queued here, before SetRS232 opens the tester port, so it
+                    // waits in the queue until the port is open.
                     SendToLeak.Enqueue("6603r002F0101DB\r\n");
                 }
                 catch (Exception exneg)
