@@ -635,13 +635,9 @@ namespace ValneVik
 				PLCSetAdd = "0000" + Relaystatus.ToString("X");
 				PLCSetAdd = PLCSetAdd.Substring(PLCSetAdd.Length - 4, 4);
 				SndStr = SndStr + PLCSetAdd;
-				PLCSetAdd = SndStr + CheckSum(SndStr) + "\r";
 				SndStr = SndStr + CheckSum(SndStr) + "\r" + "\n" + "";
-				PLCSetAdd = "b:\\OutRelays.txt";
-				// The frame is queued for the sender with its checksum, CR and LF. The text built
-				// after this point is not sent.
+				// The frame is queued for the sender with its checksum, CR and LF.
 				SendToLeak.Enqueue(SndStr);
-				SndStr = SndStr.Insert(17, "  ( " + DEC2BIN(Relaystatus) + " )");
 			}
 
 			catch (Exception exit)
