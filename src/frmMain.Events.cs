@@ -349,7 +349,7 @@ namespace ValneVik
                                 // shown by the visible BtnRalriTor button.
                                 if (BtnRalriTor.Visible)
                                 {
-                                    File.AppendAllText(pather, "at:" + DateTime.Now.TimeOfDay.ToString() + " sent to Marker: " + markerMessage + "\r\n");
+                                    File.AppendAllText(OutRelaysPath, "at:" + DateTime.Now.TimeOfDay.ToString() + " sent to Marker: " + markerMessage + "\r\n");
                                 }
                             }
                             catch (Exception exception)
@@ -357,7 +357,7 @@ namespace ValneVik
                                 GetLog(exception.Message);
                                 // The failure line has no newline and no message text, so the next
                                 // entry in the file continues on the same line.
-                                File.AppendAllText(pather, "failed to send: ");
+                                File.AppendAllText(OutRelaysPath, "failed to send: ");
                             }
                         }
                         MarkerLeakDIO_seq++;
@@ -374,13 +374,13 @@ namespace ValneVik
                                     RS232.Write(leakMessage);
                                     if (BtnRalriTor.Visible)
                                     {
-                                        File.AppendAllText(pather, "at:" + DateTime.Now.TimeOfDay.ToString() + " sent to leak: " + leakMessage + "\r\n");
+                                        File.AppendAllText(OutRelaysPath, "at:" + DateTime.Now.TimeOfDay.ToString() + " sent to leak: " + leakMessage + "\r\n");
                                     }
                                 }
                                 catch (Exception exception2)
                                 {
                                     GetLog(exception2.Message);
-                                    File.AppendAllText(pather, "failed to send: ");
+                                    File.AppendAllText(OutRelaysPath, "failed to send: ");
                                 }
                             }
                         }
@@ -392,7 +392,7 @@ namespace ValneVik
                     default:
                         if (BtnRalriTor.Visible)
                         {
-                            File.AppendAllText(pather, "at:" + DateTime.Now.TimeOfDay.ToString() + " sent to DIO: \r\n");
+                            File.AppendAllText(OutRelaysPath, "at:" + DateTime.Now.TimeOfDay.ToString() + " sent to DIO: \r\n");
                         }
                         MarkerLeakDIO_seq = 1;
                         break;

@@ -65,7 +65,7 @@ namespace ValneVik
         public static System.Drawing.Color OperatingTestColor   = Color.GreenYellow;
         public static System.Drawing.Color ForeActiveColor      = Color.Red;
         public static System.Drawing.Brush ProgressBarBrush     = Brushes.BurlyWood;
-        public static string pather = "b:\\OutRelays.txt";
+        public static string OutRelaysPath = "b:\\OutRelays.txt";
         //--------------------------------
         public static bool ComShared = false;
         public static bool AlarmEnable = true;
@@ -131,7 +131,7 @@ namespace ValneVik
                                         ";skdjf;alkjdf"
                                     ;
 
-        public static string snt = "";
+        public static string MarkedNozzelNo = "";
         public static bool CTRL = false;
         public static string LblMsg = "ok";
         public static bool timerflag = false;
@@ -170,7 +170,7 @@ namespace ValneVik
             public decimal MaxValueDetectedSample = decimal.MinValue;
             public decimal MinValueDetectedSample = decimal.MaxValue;
 
-            public System.DateTime PrxrxTimer;
+            public System.DateTime ProxyTimer;
             public bool PartTested = false;
             public bool BtnStartClicked = false;
             public int BtnStartX        = 0;

@@ -65,7 +65,7 @@ namespace ValneVik
                     b1 = new byte[RS232Marker.BytesToRead];
                     RS232Marker.Read(b1, 0, b1.Length);
                     if (BtnRalriTor.Visible)
-                    { File.AppendAllText(pather, "at:" + DateTime.Now.TimeOfDay + " Received<-----: " + BinArrayToString(b1) + "\r\n\r\n"); }
+                    { File.AppendAllText(OutRelaysPath, "at:" + DateTime.Now.TimeOfDay + " Received<-----: " + BinArrayToString(b1) + "\r\n\r\n"); }
 
                     i = SerialByteInputs.Length;
                     Array.Resize(ref SerialByteInputs, SerialByteInputs.Length + b1.Length);
@@ -157,7 +157,7 @@ namespace ValneVik
                         MarkMsg = BuzData;
                         sar = MarkerSerialCharInputs.Insert(MarkerSerialCharInputs.IndexOf("+="), "\r\n");
                         sar = sar.Insert((sar.IndexOf("+=") + 2), "> ");
-                        sar = sar.Insert((sar.IndexOf("+=") + 5), " ( " + snt + " )\r\n");
+                        sar = sar.Insert((sar.IndexOf("+=") + 5), " ( " + MarkedNozzelNo + " )\r\n");
                     GoParkMarker(0);
 
                         if (SerNoCount != 0)
@@ -187,7 +187,7 @@ namespace ValneVik
                         }
                     }
 
-                        RTBMarkerIncom.Text = RTBMarkerIncom.Text + "( " + snt + " >> " + BuzData + " )\r\n";
+                        RTBMarkerIncom.Text = RTBMarkerIncom.Text + "( " + MarkedNozzelNo + " >> " + BuzData + " )\r\n";
                     }
                     sar = "";
                     if (MarkerSerialCharInputs.Contains("+=") &&
@@ -476,7 +476,7 @@ namespace ValneVik
 
         public static int TotalTime(int n)
         {
-            int adkh = 0;
+            int Total = 0;
             try
             {
                 for (int i = 0; i < Nozzels[n].ProcessList.Length; i++)
@@ -484,7 +484,7 @@ namespace ValneVik
                     string tmpTimeList = Nozzels[n].ProcessList[i];
                     // Steps are chosen by matching their first letter with the current
                     // OperationStatus. The rest of the entry is tab-separated: the second field is
-                    // the time and the third is the unit passed to WhtTime.
+                    // the time and the third is the unit passed to StepTime.
                     if (tmpTimeList.ToLower().StartsWith(Nozzels[n].OperationStatus.Substring(0, 1).ToLower()))
                     {
                         if (tmpTimeList.Contains("Relief"))
@@ -493,7 +493,7 @@ namespace ValneVik
                         string tm = tmpTimeList.Substring(0, tmpTimeList.IndexOf("\t"));
                         tmpTimeList = tmpTimeList.Remove(0, tmpTimeList.IndexOf("\t") + 1);
                         tmpTimeList = tmpTimeList.Substring(0, tmpTimeList.IndexOf("\t"));
-                        adkh += Math.Abs(WhtTime(n, tmpTimeList, tm));
+                        Total += Math.Abs(StepTime(n, tmpTimeList, tm));
                     }
                 }
             }
@@ -503,7 +503,7 @@ namespace ValneVik
                 MessageBox.Show(":لطفا این تصویر را ارسال کنید:\r\n\r\n" + ex22.Message, ".__________.dEBUG NOTE 29 .__________.");
             }
 
-            return adkh;
+            return Total;
         }
         //______________________________________________________________________________________________________
         public static void GoReport(int n)
@@ -771,7 +771,7 @@ namespace ValneVik
                     dd[snd] = SERNO_FEEDBACK;
                     snd++;
                     dd[snd] = (byte)("" + (n + 1))[0];
-                    snt = "" + (char)dd[snd];
+                    MarkedNozzelNo = "" + (char)dd[snd];
                     snd++;
                     dd[snd] = Return_char;
                     snd++;

@@ -270,7 +270,7 @@ namespace ValneVik
 
                 // The key names must match the names LoadSetting asks for. The order and the
                 // dashed separator lines are only for people reading the file.
-                string TemoStr =
+                string ConfigText =
                       "PartNo=" + txtPartNo.Text + "\r\n"
                     + "Barcode=" + txtBarcode.Text + "\r\n"
                     + "MarkEnable=" + MarkEnable.ToString() + "\r\n"
@@ -296,7 +296,7 @@ namespace ValneVik
                 // Nozzels[2], the same prefix LoadSetting builds.
                 for (int i = 0; i < Nozzels.Length; i++)
                 {
-                    TemoStr +=
+                    ConfigText +=
                         "-----------------------------------------\r\n"
                         + (i + 1).ToString() + "StartKey=" + DEC2BIN(Nozzels[i].StartKeyBit) + "\r\n"
                         + (i + 1).ToString() + "StopKey=" + DEC2BIN(Nozzels[i].StopKeyBit) + "\r\n"
@@ -368,7 +368,7 @@ namespace ValneVik
                 // Numbers are written with ToString() in the current culture, which is the same
                 // culture LoadSetting parses with. A file moved to a machine with a different
                 // decimal separator may not load.
-                TemoStr += "-----------------------------------------\r\n"
+                ConfigText += "-----------------------------------------\r\n"
                     + "MainCaption=" + MainCaption + "\r\n"
                     + "CompFont=" + CompanyFontName + "\r\n"
                     + "CompName=" + ManufactureName + "\r\n"
@@ -431,7 +431,7 @@ namespace ValneVik
                 if(File.Exists(Application.StartupPath + "\\config.$$$"))File.Delete(Application.StartupPath + "\\config.$$$");
                 // The whole text goes to a temp file first, so config.ini is overwritten only by a
                 // file that was written completely.
-                File.AppendAllText(Application.StartupPath + "\\config.$$$", TemoStr, Encoding.Default);
+                File.AppendAllText(Application.StartupPath + "\\config.$$$", ConfigText, Encoding.Default);
                 File.Copy(Application.StartupPath + "\\config.$$$", Application.StartupPath + "\\config.ini", true);
                 GetLog("Config.ini  saved.");
 

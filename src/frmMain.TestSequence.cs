@@ -84,7 +84,7 @@ namespace ValneVik
 					Currnet_Process = Currnet_Process.Remove(0, Currnet_Process.IndexOf("\t") + 1);
 					string ThisTiming = Currnet_Process.Substring(0, Currnet_Process.IndexOf("\t"));
 					Currnet_Process = Currnet_Process.Remove(0, Currnet_Process.IndexOf("\t") + 1);
-					Min = WhtTime(n, ThisTiming, This_CSRelays);
+					Min = StepTime(n, ThisTiming, This_CSRelays);
 					LblMsg = "";
 					for (int i = 0; i < NozzelsQty; i++)
 					{
@@ -238,7 +238,7 @@ namespace ValneVik
 						Nozzels[n].DPGrow = 0;
 					}
 
-					// Only the 'D' timing in WhtTime yields a negative count, so this flag is set
+					// Only the 'D' timing in StepTime yields a negative count, so this flag is set
 					// for detection steps alone and cleared on every other step.
 					Nozzels[n].isDetecting = Min < 0;
 					if (BtnRalriTor.Visible && Nozzels[n].isDetecting) File.AppendAllText(@"b:\datas.txt", "\r\n\r\n-----------------------------------------------------------------------\r\nNozzel[" + n.ToString() + "] begins detection...\r\n-----------------------------------------------------------------------\r\n\r\n");
@@ -512,7 +512,7 @@ namespace ValneVik
 			return P2 - P1;
 		}
 
-		private static int WhtTime(int n, string timstr, string CSRelays)
+		private static int StepTime(int n, string timstr, string CSRelays)
 		{
 			try
 			{
@@ -678,10 +678,10 @@ namespace ValneVik
 							}
 							else if ((!(Nozzels[n].Starts)) & KeyStrt)
 							{
-								Nozzels[n].PrxrxTimer = DateTime.Now;
+								Nozzels[n].ProxyTimer = DateTime.Now;
 								Nozzels[n].PartTested = false;
 							}
-							else if ((!Nozzels[n].Starts && !KeyStrt && !Nozzels[n].PartTested && (DateTime.Now - Nozzels[n].PrxrxTimer).TotalMilliseconds > 300))
+							else if ((!Nozzels[n].Starts && !KeyStrt && !Nozzels[n].PartTested && (DateTime.Now - Nozzels[n].ProxyTimer).TotalMilliseconds > 300))
 							{
 								Nozzels[n].StartNow = Nozzels[n].StartNow | OnClickStart;
 								Nozzels[n].PartTested = true;

@@ -249,9 +249,9 @@ namespace ValneVik
                     // "…\regressionLog.xls" becomes "…\1regressionLog.xls". If RegressionLog lacks
                     // that name, IndexOf returns -1 and Insert throws. The outer catch then ends
                     // the rest of the load.
-                    String xxx = RegressionLog.Insert(RegressionLog.IndexOf("regressionLog.xls"), (i + 1).ToString());
-                    if (File.Exists(xxx))
-                    { File.Delete(xxx); }
+                    String NozzelRegressionLog = RegressionLog.Insert(RegressionLog.IndexOf("regressionLog.xls"), (i + 1).ToString());
+                    if (File.Exists(NozzelRegressionLog))
+                    { File.Delete(NozzelRegressionLog); }
                 }
                 LblPubMsg.Text = "";
 
