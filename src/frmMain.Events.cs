@@ -58,12 +58,6 @@ namespace ValneVik
                 Graphics graphics = Graphics.FromImage(PBCurve.Image);
                 for (int i = 0; i < NozzelsQty; i++)
                 {
-                    // rect and offset are worked out for each nozzle column but are never read
-                    // afterwards.
-                    RectangleF rect = AnlgGaugeLocation;
-                    float offset = (rect.Width - rect.Height) / 2f;
-                    rect.X += ((int) (graphics.VisibleClipBounds.Width / NozzelsQty)) * i;
-                    rect.X += offset;
                     // Start is ignored on disabled nozzles, but Stop is not. The white fill drawn
                     // into the image is the click feedback.
                     if (Nozzels[i].Enabled && ((((mouseX > Nozzels[i].BtnStartX) && (mouseX < (Nozzels[i].BtnStartX + Nozzels[i].BtnStartWidth))) && (mouseY > Nozzels[i].BtnStartY)) && (mouseY < (Nozzels[i].BtnStartY + Nozzels[i].BtnStartHight))))
@@ -216,7 +210,7 @@ namespace ValneVik
                     int count = 0;
                     for (int i = 0; i < 10; i++)
                     {
-                        bytes[count] = 6;
+                        bytes[count] = Header_char;
                         count++;
                         bytes[count] = 0;
                         count++;
@@ -226,7 +220,7 @@ namespace ValneVik
                         count++;
                         bytes[count] = 1;
                         count++;
-                        bytes[count] = 13;
+                        bytes[count] = Return_char;
                         count++;
                     }
                     // Sends the bytes one at a time, with a 2 ms pause after each byte. This

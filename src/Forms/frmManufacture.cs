@@ -456,7 +456,7 @@ namespace ValneVik.Forms
         /// light pink for the RH, RL and RV tags, but only when some relay is still energised.
         /// Throws NullReferenceException, which is caught and logged, if the button has no Tag.
         /// </summary>
-        public static void Sequence_Advanture(int n, Button SeqBtn)
+        public static void Sequence_Advance(int n, Button SeqBtn)
         {
             try
             {
