@@ -183,18 +183,18 @@ public partial class frmManufacture : Form
         text = text.Substring(text.Length - 4, 4);
         // The frame is transmitter ID, unit ID, "f", a 4-digit address, the count "01", and then
         // one data byte. A checksum over all of that comes next, followed by CRLF.
-        string text2 = frmMain.TransmitterID + frmMain.ThisUnitID + "f" + text + "01";
+        string frame = frmMain.TransmitterID + frmMain.ThisUnitID + "f" + text + "01";
         // Makes the data byte exactly two hex digits in the same way. For example, "7" becomes
         // "07".
         text = "00" + TBeepromByte.Text.ToUpper();
         text = text.Substring(text.Length - 2, 2);
-        text2 += text;
-        text2 = text2 + frmMain.CheckSum(text2) + "\r\n";
+        frame += text;
+        frame = frame + frmMain.CheckSum(frame) + "\r\n";
         // The frame is copied to a log file only while that main-form button is visible. This
         // happens before the port check, so the frame is logged even when it is never sent.
         if (frmMain.BtnRalriTor.Visible)
         {
-            File.AppendAllText("b:\\SerialDatas.txt", text2);
+            File.AppendAllText("b:\\SerialDatas.txt", frame);
         }
         if (!frmMain.RS232.IsOpen)
         {
@@ -203,7 +203,7 @@ public partial class frmManufacture : Form
         }
         try
         {
-            frmMain.RS232.Write(text2);
+            frmMain.RS232.Write(frame);
         }
         catch (Exception ex)
         {
