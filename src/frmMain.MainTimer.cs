@@ -402,24 +402,24 @@ namespace ValneVik
                 //============================================================= frmManufacture section
                 if (ManufactureLoaded)
                 {
-                    decimal Temp3 = A2DCHANNEL[Nozzels[(int)frmManufacture.NUDNozzel.Value - 1].VacuumChannel];
-                    if (CalPoints(frmManufacture.TxtVacPressure1, frmManufacture.TxtVacPressure2, frmManufacture.TxtVacATD1, frmManufacture.TxtVacATD2)) frmManufacture.LblVacSensor.Text = "Vacuum = " + Math.Round((decimal.Parse(frmManufacture.TxtVacPressure2.Text) - decimal.Parse(frmManufacture.TxtVacPressure1.Text)) / (decimal.Parse(frmManufacture.TxtVacATD2.Text) - decimal.Parse(frmManufacture.TxtVacATD1.Text)) * (Temp3 - decimal.Parse(frmManufacture.TxtVacATD1.Text)) + decimal.Parse(frmManufacture.TxtVacPressure1.Text), DecimalPlace).ToString() + " " + PressureUnit;
-                    frmManufacture.LblA2DVac.Text = Temp3.ToString();
-                    Temp3 = A2DCHANNEL[Nozzels[(int)frmManufacture.NUDNozzel.Value - 1].LowChannel];
-                    if (CalPoints(frmManufacture.TxtLowPressure1, frmManufacture.TxtLowPressure2, frmManufacture.TxtLowATD1, frmManufacture.TxtLowATD2)) frmManufacture.LblLowSensor.Text = "Low = " + Math.Round((decimal.Parse(frmManufacture.TxtLowPressure2.Text) - decimal.Parse(frmManufacture.TxtLowPressure1.Text)) / (decimal.Parse(frmManufacture.TxtLowATD2.Text) - decimal.Parse(frmManufacture.TxtLowATD1.Text)) * (Temp3 - decimal.Parse(frmManufacture.TxtLowATD1.Text)) + decimal.Parse(frmManufacture.TxtLowPressure1.Text), DecimalPlace).ToString() + " " + PressureUnit;
-                    frmManufacture.LblA2DLow.Text = Temp3.ToString();
-                    Temp3 = A2DCHANNEL[Nozzels[(int)frmManufacture.NUDNozzel.Value - 1].HighChannel];
-                    if (CalPoints(frmManufacture.TxtHighPressure1, frmManufacture.TxtHighPressure2, frmManufacture.TxtHighATD1, frmManufacture.TxtHighATD2)) frmManufacture.LblHighSensor.Text = "High = " + Math.Round((decimal.Parse(frmManufacture.TxtHighPressure2.Text) - decimal.Parse(frmManufacture.TxtHighPressure1.Text)) / (decimal.Parse(frmManufacture.TxtHighATD2.Text) - decimal.Parse(frmManufacture.TxtHighATD1.Text)) * (Temp3 - decimal.Parse(frmManufacture.TxtHighATD1.Text)) + decimal.Parse(frmManufacture.TxtHighPressure1.Text), DecimalPlace).ToString() + " " + PressureUnit;
-                    frmManufacture.LblA2DHigh.Text = Temp3.ToString();
+                    decimal A2DReading = A2DCHANNEL[Nozzels[(int)frmManufacture.NUDNozzel.Value - 1].VacuumChannel];
+                    if (CalPoints(frmManufacture.TxtVacPressure1, frmManufacture.TxtVacPressure2, frmManufacture.TxtVacATD1, frmManufacture.TxtVacATD2)) frmManufacture.LblVacSensor.Text = "Vacuum = " + Math.Round((decimal.Parse(frmManufacture.TxtVacPressure2.Text) - decimal.Parse(frmManufacture.TxtVacPressure1.Text)) / (decimal.Parse(frmManufacture.TxtVacATD2.Text) - decimal.Parse(frmManufacture.TxtVacATD1.Text)) * (A2DReading - decimal.Parse(frmManufacture.TxtVacATD1.Text)) + decimal.Parse(frmManufacture.TxtVacPressure1.Text), DecimalPlace).ToString() + " " + PressureUnit;
+                    frmManufacture.LblA2DVac.Text = A2DReading.ToString();
+                    A2DReading = A2DCHANNEL[Nozzels[(int)frmManufacture.NUDNozzel.Value - 1].LowChannel];
+                    if (CalPoints(frmManufacture.TxtLowPressure1, frmManufacture.TxtLowPressure2, frmManufacture.TxtLowATD1, frmManufacture.TxtLowATD2)) frmManufacture.LblLowSensor.Text = "Low = " + Math.Round((decimal.Parse(frmManufacture.TxtLowPressure2.Text) - decimal.Parse(frmManufacture.TxtLowPressure1.Text)) / (decimal.Parse(frmManufacture.TxtLowATD2.Text) - decimal.Parse(frmManufacture.TxtLowATD1.Text)) * (A2DReading - decimal.Parse(frmManufacture.TxtLowATD1.Text)) + decimal.Parse(frmManufacture.TxtLowPressure1.Text), DecimalPlace).ToString() + " " + PressureUnit;
+                    frmManufacture.LblA2DLow.Text = A2DReading.ToString();
+                    A2DReading = A2DCHANNEL[Nozzels[(int)frmManufacture.NUDNozzel.Value - 1].HighChannel];
+                    if (CalPoints(frmManufacture.TxtHighPressure1, frmManufacture.TxtHighPressure2, frmManufacture.TxtHighATD1, frmManufacture.TxtHighATD2)) frmManufacture.LblHighSensor.Text = "High = " + Math.Round((decimal.Parse(frmManufacture.TxtHighPressure2.Text) - decimal.Parse(frmManufacture.TxtHighPressure1.Text)) / (decimal.Parse(frmManufacture.TxtHighATD2.Text) - decimal.Parse(frmManufacture.TxtHighATD1.Text)) * (A2DReading - decimal.Parse(frmManufacture.TxtHighATD1.Text)) + decimal.Parse(frmManufacture.TxtHighPressure1.Text), DecimalPlace).ToString() + " " + PressureUnit;
+                    frmManufacture.LblA2DHigh.Text = A2DReading.ToString();
                     if (!CalPoints(frmManufacture.TxtDpPressure1, frmManufacture.TxtDpPressure2, frmManufacture.TxtDpATD1, frmManufacture.TxtDpATD2))
                     {
                         frmManufacture.LblDpSensor.Text = ("Dp = division by zero.");
                     }
                     else
                     {
-                        Temp3 = A2DCHANNEL[Nozzels[(int)frmManufacture.NUDNozzel.Value - 1].DPChannel];
-                        frmManufacture.LblDpSensor.Text = "Dp = " + Math.Round((decimal.Parse(frmManufacture.TxtDpPressure2.Text) - decimal.Parse(frmManufacture.TxtDpPressure1.Text)) / (decimal.Parse(frmManufacture.TxtDpATD2.Text) - decimal.Parse(frmManufacture.TxtDpATD1.Text)) * (Temp3 - decimal.Parse(frmManufacture.TxtDpATD1.Text)) + decimal.Parse(frmManufacture.TxtDpPressure1.Text), DecimalPlace).ToString() + " " + PressureUnit;
-                        frmManufacture.LblA2DDp.Text = Temp3.ToString();
+                        A2DReading = A2DCHANNEL[Nozzels[(int)frmManufacture.NUDNozzel.Value - 1].DPChannel];
+                        frmManufacture.LblDpSensor.Text = "Dp = " + Math.Round((decimal.Parse(frmManufacture.TxtDpPressure2.Text) - decimal.Parse(frmManufacture.TxtDpPressure1.Text)) / (decimal.Parse(frmManufacture.TxtDpATD2.Text) - decimal.Parse(frmManufacture.TxtDpATD1.Text)) * (A2DReading - decimal.Parse(frmManufacture.TxtDpATD1.Text)) + decimal.Parse(frmManufacture.TxtDpPressure1.Text), DecimalPlace).ToString() + " " + PressureUnit;
+                        frmManufacture.LblA2DDp.Text = A2DReading.ToString();
                     }
 
                     gr = Graphics.FromImage(frmManufacture.PBCurve.Image);
@@ -433,9 +433,9 @@ namespace ValneVik
                     NozzelsQty = tmpNQTY;
                     frmManufacture.PBCurve.Refresh();
                 }
-                bool TempBool2 = false;
-                for (int n = 0; n < NozzelsQty; n++) { TempBool2 |= Nozzels[n].Starts; }
-                btnSupervisor.Enabled = !TempBool2;
+                bool AnyNozzelStarts = false;
+                for (int n = 0; n < NozzelsQty; n++) { AnyNozzelStarts |= Nozzels[n].Starts; }
+                btnSupervisor.Enabled = !AnyNozzelStarts;
                 if (MarkerQueue.Count == 0) sbQueue.Text = "";
                 MarkInfo LastData = CurrentMarkQueue;
                 bool Doit = false;
