@@ -8,9 +8,10 @@ Tester board: takes frames "TID RID F AAAA LL DATA CS" (CR LF; F 'r' writes PLC 
 byte; CS is the byte sum mod 256 in upper-case hex without padding); text that is no valid frame is
 ignored. The relay word is RAM[42..43]. Every 50 ms it sends "RID TID r 0060 0A DATA CS" CR with
 RAM 0x60..0x69: 96/97 the key inputs, then vacuum, low, high and DP counts (16 bits, high byte
-first). The nozzles share the sensors: each count moves toward its supply while any nozzle's fill
-valve for it is on, falls back to ambient fast while any nozzle's relief bit is on, and otherwise
-leaks toward ambient at --leak counts/s.
+first). Each nozzle's line has its own vacuum, low, high and DP levels: a level moves toward its
+supply while that nozzle's fill valve for it is on, falls back to ambient fast while that nozzle's
+relief bit is on, and otherwise leaks toward ambient at --leak counts/s. The nozzles share the
+sensors: each sends the level of the line farthest from ambient.
 
 Marker: takes 0x06 frames (0x06 cmd addrHi addrLo data [0x0D]) and text lines ending CR. After
 each text line is marked it answers "+=" and the last byte written to RAM address 0x31.
@@ -54,7 +55,7 @@ ambient = [float(x) for x in a.ambient.split(',')]
 supply = [float(x) for x in a.supply.split(',')]
 fill_bits = [[int(x) for x in nozzle.split(',')] for nozzle in a.fill_bits.split()]
 relief_bits = [int(x) for x in a.relief_bits.split(',')]
-level = list(ambient)
+levels = [list(ambient) for bits in fill_bits]
 leak = a.leak
 FILL_RATE, RELIEF_RATE = 40000.0, 80000.0
 frame = re.compile(r'^(..)(..)([rf])([0-9A-F]{4})([0-9A-F]{2})([0-9A-F]+)$')
@@ -77,16 +78,18 @@ def take_frame(line):
 
 def step(dt):
     relays = ram[42] * 256 + ram[43]
+    for level, bits, relief in zip(levels, fill_bits, relief_bits):
+        for i in range(4):
+            if relays >> relief & 1:
+                target, rate = ambient[i], RELIEF_RATE
+            elif i < len(bits) and relays >> bits[i] & 1:
+                target, rate = supply[i], FILL_RATE
+            else:
+                target, rate = ambient[i], leak
+            move = min(abs(target - level[i]), rate * dt)
+            level[i] += move if target > level[i] else -move
     for i in range(4):
-        if any(relays >> bit & 1 for bit in relief_bits):
-            target, rate = ambient[i], RELIEF_RATE
-        elif any(i < len(bits) and relays >> bits[i] & 1 for bits in fill_bits):
-            target, rate = supply[i], FILL_RATE
-        else:
-            target, rate = ambient[i], leak
-        move = min(abs(target - level[i]), rate * dt)
-        level[i] += move if target > level[i] else -move
-        count = int(round(level[i]))
+        count = int(round(max((level[i] for level in levels), key=lambda v: abs(v - ambient[i]))))
         ram[98 + 2 * i], ram[99 + 2 * i] = count >> 8 & 0xff, count & 0xff
 
 def send_packet():
